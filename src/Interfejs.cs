@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.IO;
-using ArabicSupport;
 
 
 public class Interfejs : MonoBehaviour {
