@@ -69,7 +69,17 @@ namespace Host
 
 		public void Tap(string name)
 		{
-			Vector3? at = ScreenPoint(name, 0.5f, 0.5f);
+			Press(ScreenPoint(name, 0.5f, 0.5f));
+		}
+
+		/// <summary>A tap on that very object, where several share its name.</summary>
+		public void Tap(GameObject g)
+		{
+			Press(Through(g, 0.5f, 0.5f));
+		}
+
+		void Press(Vector3? at)
+		{
 			if (at == null) return;
 			Input.SetMouse(at.Value, true);
 			Engine.Frame();

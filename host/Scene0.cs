@@ -101,6 +101,7 @@ namespace Host
 					B("Textura Dugmici_11", pitanje, -0.8f, -0.6f, -0.1f, 1.2f, 0.8f);
 					B("Textura Dugmici_12", pitanje, 0.8f, -0.6f, -0.1f, 1.2f, 0.8f);
 					pitanje.Hidden();
+					kartica.Add<LoadItem>();
 				}
 			}
 			GameObject back = B("BackToMain", null, X + 26, 4, 24, 1.6f, 1);

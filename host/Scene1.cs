@@ -272,14 +272,18 @@ namespace Host
 			GameObject ceo = O("Ceo SHOP", O("SHOP", null, X, -12, 15));
 			ceo.A(C("SHOP izlazi").Move("", "y", 0, 12).Ends());
 			ceo.Add<AnimCeoShop>();
-			GameObject maska = B("MaskaScroll", ceo, 0, 0, 1, 16, 11);
-			maska.Add<MeshRenderer>().material.color = new Color(0, 0, 0, 0);
+			GameObject maska = Maska("MaskaScroll", ceo, 0, 0, 1);
 			GameObject polica = O("Polica za kupovinu pozadina", ceo);
 			polica.Add<ShopKarticeManager>().kamera = GameObject.Find("Interfejs kamera");
 			for (int r = 0; r < 5; r++)
 			{
 				GameObject red = O("Holder kupovina red_" + r, polica);
-				red.A(C("SCROLL shopa", 200f / 30).Curve("", "localPosition.y", 0, 6, 200f / 30, -4));
+				// Only the rows between y 3 and -2.3 show: the rest of the strip is folded away.
+				const float L = 200f / 30;
+				AnimationClip scroll = C("SCROLL shopa", L).Curve("", "localPosition.y", 0, 7.5f, L, -7.5f);
+				foreach (string axis in new[] { "x", "y", "z" })
+					scroll.Curve("", "localScale." + axis, 0, 0.001f, 0.28f * L, 0.001f, 0.3f * L, 1, 0.65f * L, 1, 0.67f * L, 0.001f, L, 0.001f);
+				red.A(scroll);
 				red.Add<ShopKartica>();
 				for (int k = 1; k <= 3; k++)
 				{
@@ -403,12 +407,20 @@ namespace Host
 			T("New Text", editor);
 		}
 
+		/// <summary>A screen-wide see-through mask that the scripts fade in and out.</summary>
+		static GameObject Maska(string name, GameObject parent, float x, float y, float z)
+		{
+			GameObject maska = O(name, parent, x, y, z);
+			maska.Add<BoxCollider>().size = new Vector3(16, 11, 0.2f);
+			maska.Add<MeshRenderer>().material.color = new Color(0, 0, 0, 0);
+			return maska;
+		}
+
 		/// <summary>The coins holder on the left and its mask.</summary>
 		static void InApp()
 		{
 			B("Money", null, X + 6.5f, 4.3f, 30, 1, 0.8f);
-			GameObject maska = B("MaskaInAppInterface", null, X, 0, 12, 16, 11);
-			maska.Add<MeshRenderer>().material.color = new Color(0, 0, 0, 0);
+			Maska("MaskaInAppInterface", null, X, 0, 12);
 			GameObject holder = O("IN App Holder levi", null, -185, 0, 10);
 			holder.A(C("In app levi").Move("", "x", -185, X).Ends());
 			string[] dugmad = { "Invite", "Share", "Log in", "Visit", "Download", "Watch video" };

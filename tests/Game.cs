@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -14,18 +16,28 @@ public abstract class Game : IDisposable
 	protected readonly string data = Path.Combine(Path.GetTempPath(), "nails-test-" + Guid.NewGuid().ToString("N"));
 	protected Player player;
 
+	/// <summary>The scripts' static fields as a new process has them.</summary>
+	static readonly List<(FieldInfo field, object value)> statics = typeof(Parser).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		.Where(f => !f.IsInitOnly && !f.IsLiteral).Select(f => (f, f.GetValue(null))).ToList();
+
 	protected Game()
 	{
 		FB.Logout();
+		FB.LikedPages.Clear();
+		TimeServer.Now = null;
 		player = new Player(data);
 		Restart();
 	}
 
-	/// <summary>Quits and starts the game again on the same data.</summary>
+	/// <summary>Quits and starts the game again on the same data, as a new process.</summary>
 	protected void Restart()
 	{
 		player.Quit();
-		Parser.isFirstStart = true;
+		foreach (var s in statics)
+			s.field.SetValue(null, s.value);
+		DoOnMainThread.ExecuteOnMainThread.Clear();
 		lock (Debug.lines) Debug.lines.Clear();
 		player.Start();
 	}
