@@ -115,15 +115,23 @@ public class Farbanje : MonoBehaviour
 					if (a <= 0)
 						continue;
 					int px = ox - brushSize / 2 + x, py = oy - brushSize / 2 + y;
-					Color stara = tex.GetPixel(px, py);
-					Color nova = boja;
-					tex.SetPixel(px, py, new Color(stara.r + (nova.r - stara.r) * a, stara.g + (nova.g - stara.g) * a, stara.b + (nova.b - stara.b) * a, Mathf.Max(stara.a, a)));
+					tex.SetPixel(px, py, Preko(tex.GetPixel(px, py), boja, a));
 					if (lakType != "regular")
 						maska.SetPixel(px, py, Color.white);
 				}
 		}
 		tex.Apply();
 		maska.Apply();
+	}
+
+	/// <summary>The colour laid with that cover over what the nail had.</summary>
+	static Color Preko(Color stara, Color nova, float a)
+	{
+		float alfa = a + stara.a * (1 - a);
+		if (alfa <= 0)
+			return stara;
+		float k = stara.a * (1 - a) / alfa;
+		return new Color(nova.r * a / alfa + stara.r * k, nova.g * a / alfa + stara.g * k, nova.b * a / alfa + stara.b * k, alfa);
 	}
 
 	/// <summary>A round brush of that diameter in texture pixels.</summary>
@@ -180,9 +188,7 @@ public class Farbanje : MonoBehaviour
 				Color p = atlas.GetPixel(x * cell + px * cell / tex.width, y * cell + py * cell / tex.height);
 				if (p.a <= 0)
 					continue;
-				Color stara = tex.GetPixel(px, py);
-				Color nova = new Color(p.r * color.r, p.g * color.g, p.b * color.b, 1);
-				tex.SetPixel(px, py, new Color(stara.r + (nova.r - stara.r) * p.a, stara.g + (nova.g - stara.g) * p.a, stara.b + (nova.b - stara.b) * p.a, Mathf.Max(stara.a, p.a)));
+				tex.SetPixel(px, py, Preko(tex.GetPixel(px, py), new Color(p.r * color.r, p.g * color.g, p.b * color.b, 1), p.a));
 			}
 		tex.Apply();
 		GameObject.Find("Interfejs kamera").GetComponent<Interfejs>().ShowUndoButton();

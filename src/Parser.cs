@@ -34,7 +34,7 @@ public static class Parser
 	static string[] sakaObjects = { "HandLoRezNailsHiRezLinked06 1", "1ThumbEdgeNAIL_OBJ", "2IndexEdgeNAIL_OBJ", "3MiddleEdgeNAIL_OBJ", "4RingEdgeNAIL_OBJ", "5PinkyEdgeNAIL_OBJ" };
 	static Color[] sakaColors = { new Color(0.98f, 0.87f, 0.78f), new Color(0.94f, 0.76f, 0.62f), new Color(0.82f, 0.62f, 0.47f), new Color(0.64f, 0.45f, 0.31f), new Color(0.45f, 0.3f, 0.2f), new Color(0.3f, 0.2f, 0.13f) };
 	/// <summary>Where the Change/Place panel stands beside each shelf slot: 0-2 the tab's shelf, 3 and 4 the pattern shelves.</summary>
-	static Vector3[] changePlaceVectors = { new Vector3(0.6f, 2.2f, -1f), new Vector3(0.6f, 0.2f, -1f), new Vector3(0.6f, -1.8f, -1f), new Vector3(2.6f, 1.5f, -1f), new Vector3(2.6f, -0.5f, -1f) };
+	static Vector3[] changePlaceVectors = { new Vector3(-3.3f, 2.2f, -1f), new Vector3(-3.3f, 0.2f, -1f), new Vector3(-3.3f, -1.8f, -1f), new Vector3(-3.3f, 0.2f, -1f), new Vector3(-3.3f, -1.8f, -1f) };
 
 	#region Files and saved designs
 
