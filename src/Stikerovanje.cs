@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Placed stickers and rhinestones: a tap selects one and shows its command holder, a drag moves
-/// it over its nail, and the command buttons turn, scale, copy and remove it.
+/// Placed stickers and rhinestones: a tap selects one and shows its command holder, a press
+/// elsewhere deselects it, a drag moves it over its nail, and the command buttons turn, scale,
+/// copy and remove it.
 /// </summary>
 public class Stikerovanje : MonoBehaviour
 {
@@ -32,6 +33,11 @@ public class Stikerovanje : MonoBehaviour
 			pritisnut = PronadjiStiker();
 			if (pritisnut != null)
 				ShowStikerCommandHolder(pritisnut);
+			else if (stiker != null)
+			{
+				stiker = null;
+				GameObject.Find("Interfejs kamera").GetComponent<Interfejs>().SetStikerComandHolder(new Vector3(-500, -500, 0));
+			}
 		}
 		else if (Input.GetMouseButton(0) && pritisnut != null && pritisnut == stiker)
 		{
@@ -46,14 +52,7 @@ public class Stikerovanje : MonoBehaviour
 			}
 		}
 		else if (Input.GetMouseButtonUp(0))
-		{
-			if (pritisnut == null && PronadjiStiker() == null && stiker != null)
-			{
-				stiker = null;
-				GameObject.Find("Interfejs kamera").GetComponent<Interfejs>().SetStikerComandHolder(new Vector3(-500, -500, 0));
-			}
 			pritisnut = null;
-		}
 	}
 
 	/// <summary>Placed pieces answer rays on layer 10.</summary>
