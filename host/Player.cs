@@ -45,7 +45,7 @@ namespace Host
 					break;
 				case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), rest)); break;
 				case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
-				case "type": Keyboard().text = rest; Engine.Frame(); break;
+				case "type": Keyboard().text = rest; Engine.Run(0.3f); break;
 				case "done": Keyboard().done = true; Engine.Run(0.3f); break;
 				case "pause": Engine.Pause(true); Engine.Frame(); break;
 				case "resume": Engine.Pause(false); Engine.Run(0.3f); break;

@@ -22,6 +22,11 @@ public class LanguageManager : MonoBehaviour
 	void Awake()
 	{
 		Ucitaj(PlayerPrefs.GetInt("Language", 1));
+	}
+
+	/// <summary>The menu's texts once every script of the scene is awake (the sound's state among them).</summary>
+	void Start()
+	{
 		if (GameObject.Find("MENI prvi") != null)
 		{
 			GameObject.Find("Izabrana zastava").GetComponent<SpriteRenderer>().sprite = GameObject.Find("Izabrana zastava" + PlayerPrefs.GetInt("Language", 1)).GetComponent<SpriteRenderer>().sprite;

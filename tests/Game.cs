@@ -26,6 +26,7 @@ public abstract class Game : IDisposable
 	{
 		FB.Logout();
 		FB.LikedPages.Clear();
+		FB.Photos.Clear();
 		TimeServer.Now = null;
 		player = new Player(data);
 		Restart();
