@@ -425,7 +425,7 @@ namespace Host
 			holder.A(C("In app levi").Move("", "x", -185, X).Ends());
 			string[] dugmad = { "Invite", "Share", "Log in", "Visit", "Download", "Watch video" };
 			for (int i = 0; i < dugmad.Length; i++)
-				B(dugmad[i], holder, -2.5f + 2.5f * (i % 3), i < 3 ? 1.5f : -0.5f, 0, 2, 1);
+				B(dugmad[i], holder, -2.5f + 2.5f * (i % 3), i < 3 ? 1.5f : -1.5f, 0, 2, 1);
 			holder.Add<InAppLogic>();
 		}
 	}

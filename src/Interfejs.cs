@@ -771,6 +771,10 @@ public class Interfejs : MonoBehaviour {
 						GameObject.Find("IN App Holder desni").GetComponent<DailyRewards>().GetDailyRewards();
 					}
 					
+					else if (releasedItem.name == "AlertClose") {
+						GameObject.Find("PopupAlert").GetComponent<AlertMessage>().HideAlert();
+					}
+					
 					else {
 						albi = false;
 					}
