@@ -80,7 +80,7 @@ public static class FB
 
 namespace Facebook
 {
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET, POST }
 }
 
 namespace Facebook.MiniJSON

@@ -30,7 +30,6 @@ namespace UnityEngine
 		internal int version;
 		public float time;
 		public float speed = 1;
-		public float weight = 1;
 		public bool enabled;
 		public string name { get { return clip.name; } }
 		public float length { get { return clip.length; } }
@@ -54,7 +53,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { return states.TryGetValue(name, out AnimationState s) && s.enabled; }
 
 		public bool Play(string name)
@@ -76,7 +74,6 @@ namespace UnityEngine
 			s.enabled = false;
 			s.time = 0;
 		}
-		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
 
 		public void Sample() { foreach (AnimationState s in states.Values.Where(x => x.enabled)) SampleState(s); }
 

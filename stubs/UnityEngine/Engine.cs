@@ -49,7 +49,6 @@ namespace UnityEngine
 		// ---- the host's side ----
 		public static void RegisterScene(int index, Action builder) { builders[index] = builder; }
 		public static int LoadedScene { get { return currentScene; } }
-		public static int FrameCount { get { return frame; } }
 
 		/// <summary>Drops every object and pending call: a new start of the player.</summary>
 		public static void Reset()

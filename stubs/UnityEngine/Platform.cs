@@ -9,7 +9,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public static class Input
 	{
@@ -81,7 +81,7 @@ namespace UnityEngine
 						string[] p = line.Split('\t');
 						if (p.Length != 3) continue;
 						string v = Encoding.UTF8.GetString(Convert.FromBase64String(p[2]));
-						values[Encoding.UTF8.GetString(Convert.FromBase64String(p[1]))] = p[0] == "i" ? int.Parse(v) : p[0] == "f" ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : (object)v;
+						values[Encoding.UTF8.GetString(Convert.FromBase64String(p[1]))] = p[0] == "i" ? int.Parse(v) : (object)v;
 					}
 				return values;
 			}
@@ -93,8 +93,6 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { lock (gate) return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static void SetInt(string key, int value) { lock (gate) Values[key] = value; }
-		public static float GetFloat(string key, float defaultValue = 0) { lock (gate) return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static void SetFloat(string key, float value) { lock (gate) Values[key] = value; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { lock (gate) return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetString(string key, string value) { lock (gate) Values[key] = value ?? ""; }
@@ -103,8 +101,7 @@ namespace UnityEngine
 			lock (gate)
 			{
 				Directory.CreateDirectory(Application.persistentDataPath);
-				File.WriteAllLines(FilePath, Values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + B64(kv.Key) + "\t"
-					+ B64(kv.Value is float f ? f.ToString(System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString())));
+				File.WriteAllLines(FilePath, Values.Select(kv => (kv.Value is int ? "i" : "s") + "\t" + B64(kv.Key) + "\t" + B64(kv.Value.ToString())));
 			}
 		}
 	}
@@ -213,7 +210,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchScreenKeyboardType { Default, ASCIICapable }
+	public enum TouchScreenKeyboardType { ASCIICapable }
 
 	public class TouchScreenKeyboard
 	{

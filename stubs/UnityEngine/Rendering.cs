@@ -120,8 +120,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public int emitted;
-		public void Emit(int count) { emitted += count; }
+		public void Emit(int count) { }
 	}
 
 	public class AudioSource : Behaviour
@@ -130,7 +129,7 @@ namespace UnityEngine
 		public void Play() { plays++; }
 	}
 
-	public enum TextureFormat { ARGB32, RGB24, RGBA32 }
+	public enum TextureFormat { RGB24, RGBA32 }
 
 	public class Texture : Object
 	{
@@ -209,7 +208,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum DepthTextureMode { None, Depth, DepthNormals }
+	public enum DepthTextureMode { None, Depth }
 
 	public class Camera : Behaviour
 	{
