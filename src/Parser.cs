@@ -116,7 +116,7 @@ public static class Parser
 				return null;
 			return (SakaItem)ReadItem(doc.DocumentElement);
 		}
-		catch (XmlException)
+		catch (Exception)
 		{
 			return null;
 		}
@@ -165,7 +165,7 @@ public static class Parser
 
 	static object ReadItem(XmlElement e)
 	{
-		Type type = Type.GetType(e.Name);
+		Type type = Array.Find(new[] { typeof(SakaItem), typeof(NokatItem), typeof(CirkonItem), typeof(StikerItem), typeof(JewelItem), typeof(LakItem), typeof(PaternItem) }, t => t.Name == e.Name);
 		object item = type == typeof(NokatItem) ? new NokatItem(0) : Activator.CreateInstance(type);
 		foreach (FieldInfo f in type.GetFields())
 		{

@@ -155,5 +155,6 @@ public class SavedDesignsTest : Game
 		Assert.Equal("DraguljPlavi", n.jewel.materialDragulj2);
 		Assert.Equal("Cirkon2", n.jewel.listCirkon.Single().mesh);
 		Assert.Null(Parser.ReadXMLsakaDesign("<SavedItems />"));
+		Assert.Null(Parser.ReadXMLsakaDesign("<SakaItem><listNokti><Interfejs /></listNokti></SakaItem>"));
 	}
 }
