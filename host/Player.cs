@@ -117,7 +117,7 @@ namespace Host
 		/// <summary>The tappable objects on screen, each through the camera that sees it first.</summary>
 		public static List<GameObject> Look()
 		{
-			return Tappable().Where(g => Through(g, 0.5f, 0.5f) != null).Select(g => g).ToList();
+			return Tappable().Where(g => Through(g, 0.5f, 0.5f) != null).ToList();
 		}
 
 		static IEnumerable<GameObject> Tappable()
