@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): the legacy Animation component with clips (events
-// and linear curves on transform values and renderer switches), and the Animator's parameters.
+// and linear curves on transform values and renderer switches), and the Animator's int parameters.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -142,7 +142,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		Dictionary<string, object> parameters = new Dictionary<string, object>();
+		Dictionary<string, int> parameters = new Dictionary<string, int>();
 		Dictionary<(string, int), string> transitions = new Dictionary<(string, int), string>();
 
 		/// <summary>The start's side: setting the int parameter to value plays that clip of the object's Animation.</summary>
@@ -158,15 +158,11 @@ namespace UnityEngine
 				animation.Play(clip);
 			}
 		}
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-		public void SetTrigger(string name) { parameters[name] = true; }
-		public void SetLayerWeight(int layer, float weight) { }
+		public int GetInteger(string name) { return parameters.TryGetValue(name, out int v) ? v : 0; }
 
 		internal override void OnCloned(Dictionary<Object, Object> map)
 		{
-			parameters = new Dictionary<string, object>(parameters);
+			parameters = new Dictionary<string, int>(parameters);
 		}
 	}
 }

@@ -33,7 +33,6 @@ namespace UnityEngine
 	{
 		public static int width = 1280;
 		public static int height = 720;
-		public static int sleepTimeout;
 	}
 
 	public static class Time
@@ -51,7 +50,6 @@ namespace UnityEngine
 			set { dataPath = value; Directory.CreateDirectory(value); PlayerPrefs.Reload(); }
 		}
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-		public static int targetFrameRate;
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 		public static AsyncOperation LoadLevelAsync(int index)
 		{

@@ -41,9 +41,9 @@ namespace UnityEngine
 		public void SetTexture(string p, Texture t) { textures[p] = t; }
 		public Texture GetTexture(string p) { return textures.TryGetValue(p, out Texture t) ? t : null; }
 		public void SetTextureOffset(string p, Vector2 v) { offsets[p] = v; }
-		public Vector2 GetTextureOffset(string p) { return offsets.TryGetValue(p, out Vector2 v) ? v : new Vector2(0, 0); }
+		Vector2 GetTextureOffset(string p) { return offsets.TryGetValue(p, out Vector2 v) ? v : new Vector2(0, 0); }
 		public void SetTextureScale(string p, Vector2 v) { scales[p] = v; }
-		public Vector2 GetTextureScale(string p) { return scales.TryGetValue(p, out Vector2 v) ? v : new Vector2(1, 1); }
+		Vector2 GetTextureScale(string p) { return scales.TryGetValue(p, out Vector2 v) ? v : new Vector2(1, 1); }
 	}
 
 	public class Renderer : Component
@@ -52,7 +52,7 @@ namespace UnityEngine
 		Material[] shared = { new Material((Shader)null) };
 		bool instanced;
 
-		public Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } set { shared = new[] { value }; instanced = false; } }
+		Material sharedMaterial { get { return shared.Length > 0 ? shared[0] : null; } }
 		public Material material
 		{
 			get
