@@ -69,13 +69,15 @@ namespace Host
 
 		public void Tap(string name)
 		{
-			Press(ScreenPoint(name, 0.5f, 0.5f));
+			Vector2 size;
+			Press(ScreenPoint(name, 0.5f, 0.5f, out size));
 		}
 
 		/// <summary>A tap on that very object, where several share its name.</summary>
 		public void Tap(GameObject g)
 		{
-			Press(Through(g, 0.5f, 0.5f));
+			Vector2 size;
+			Press(Through(g, 0.5f, 0.5f, out size));
 		}
 
 		void Press(Vector3? at)
@@ -88,19 +90,21 @@ namespace Host
 			Engine.Run(0.3f);
 		}
 
-		/// <summary>A press at (x1, y1) of the object's box on screen, a move to (x2, y2), a release.</summary>
+		/// <summary>A press at (x1, y1) of the object's box on screen, a move to (x2, y2) of the same box, a release.</summary>
 		public void Drag(string name, float x1, float y1, float x2, float y2)
 		{
-			Vector3? a = ScreenPoint(name, x1, y1), b = ScreenPoint(name, x2, y2);
+			Vector2 size;
+			Vector3? a = ScreenPoint(name, x1, y1, out size);
 			if (a == null) return;
+			Vector3 b = a.Value + new Vector3((x2 - x1) * size.x, (y2 - y1) * size.y, 0);
 			Input.SetMouse(a.Value, true);
 			Engine.Frame();
 			for (int i = 1; i <= 10; i++)
 			{
-				Input.SetMouse(Vector3.Lerp(a.Value, b.Value, i / 10f), true);
+				Input.SetMouse(Vector3.Lerp(a.Value, b, i / 10f), true);
 				Engine.Frame();
 			}
-			Input.SetMouse(b.Value, false);
+			Input.SetMouse(b, false);
 			Engine.Frame();
 			Engine.Run(0.3f);
 		}
@@ -117,7 +121,8 @@ namespace Host
 		/// <summary>The tappable objects on screen, each through the camera that sees it first.</summary>
 		public static List<GameObject> Look()
 		{
-			return Tappable().Where(g => Through(g, 0.5f, 0.5f) != null).ToList();
+			Vector2 size;
+			return Tappable().Where(g => Through(g, 0.5f, 0.5f, out size) != null).ToList();
 		}
 
 		static IEnumerable<GameObject> Tappable()
@@ -125,12 +130,13 @@ namespace Host
 			return UnityEngine.Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>().Where(c => c.enabled).Select(c => c.gameObject).Distinct();
 		}
 
-		Vector3? ScreenPoint(string name, float x, float y)
+		Vector3? ScreenPoint(string name, float x, float y, out Vector2 size)
 		{
+			size = new Vector2(0, 0);
 			List<GameObject> named = Tappable().Where(g => g.name == name).ToList();
 			foreach (GameObject g in named)
 			{
-				Vector3? p = Through(g, x, y);
+				Vector3? p = Through(g, x, y, out size);
 				if (p != null) return p;
 			}
 			Console.WriteLine(named.Count == 0 ? "no \"" + name + "\" here" : "\"" + name + "\" is not on screen");
@@ -139,10 +145,11 @@ namespace Host
 
 		/// <summary>
 		/// The screen point at (x, y) of the object's box, through the first camera whose ray there
-		/// reaches it before anything else on its layer; null when none does.
+		/// reaches it before anything else on its layer; null when none does. size is the box's on screen.
 		/// </summary>
-		static Vector3? Through(GameObject g, float x, float y)
+		static Vector3? Through(GameObject g, float x, float y, out Vector2 size)
 		{
+			size = new Vector2(0, 0);
 			Bounds b = g.collider.bounds;
 			foreach (Camera cam in UnityEngine.Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().Where(c => c.enabled))
 			{
@@ -152,6 +159,7 @@ namespace Host
 				if (corners.Any(c => c.z <= 0)) continue;
 				float minX = corners.Min(c => c.x), maxX = corners.Max(c => c.x), minY = corners.Min(c => c.y), maxY = corners.Max(c => c.y);
 				if (maxX - minX < 2 || maxY - minY < 2) continue;
+				size = new Vector2(maxX - minX, maxY - minY);
 				Vector3 p = new Vector3(minX + (maxX - minX) * Mathf.Clamp(x, 0.02f, 0.98f), minY + (maxY - minY) * Mathf.Clamp(y, 0.02f, 0.98f), 0);
 				if (p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height) continue;
 				RaycastHit hit;

@@ -84,8 +84,8 @@ namespace Host
 			for (int r = 0; r < 4; r++)
 			{
 				GameObject red = O("LOAD_red_" + r, album);
-				// The rows travel down the clip; phase 90/220 stands in the middle of the screen.
-				red.A(C("Load scroll", 220f / 30).Curve("", "localPosition.y", 0, 0.409f * 20, 220f / 30, (0.409f - 1) * 20));
+				// The rows travel up the clip, which the album plays with -force; phase 90/220 stands in the middle of the screen.
+				red.A(C("Load scroll", 220f / 30).Curve("", "localPosition.y", 0, -0.409f * 20, 220f / 30, (1 - 0.409f) * 20));
 				red.Add<LoadKartica>();
 				for (int k = 0; k < 2; k++)
 				{

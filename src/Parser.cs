@@ -299,6 +299,8 @@ public static class Parser
 		lastPrstPresed = 2;
 		isZoomOut = false;
 		ModeManager.mode = "LAKOVI";
+		Farbanje.isInFarbanjeMode = true;
+		Stikerovanje.isInStikerovanjeMode = false;
 		Interfejs.copyActiveState = -1;
 		ShopKarticeManager.pressedShopItem = null;
 		AnimHand.disableZoomIn = false;

@@ -66,6 +66,11 @@ public class PaintingTest : Game
 		Assert.True(OnScreen("Undo"));
 		Play("tap Undo");
 		Assert.Equal(0, Painted(Tex(2)));
+		// A design left on another tab: the next new design still starts in painting.
+		Play("tap Tekst cirkoni", "wait 2", "tap Hand", "wait 1.5", "tap Previous", "wait 1.5", "tap Previous", "wait 1.5", "tap Previous", "wait 3");
+		Paint();
+		Play("drag 2IndexEdgeNAIL_OBJ 0.2 0.5 0.8 0.5");
+		Assert.True(Painted(Tex(2)) > 100);
 	}
 
 	[Fact]

@@ -56,12 +56,20 @@ public class SavedDesignsTest : Game
 	[Fact]
 	public void DragScrollsTheRowsRound()
 	{
+		// Ten saves make five cards on the four rows.
+		File.WriteAllText(Path.Combine(data, "Save/XML/SavedItems.xml"), "<SavedItems>" + string.Concat(Enumerable.Range(0, 10).Select(i => "<SaveItem indexName=\"" + i + "\" userName=\"guest\" date=\"2015-06-01T00:00:00\" />")) + "</SavedItems>");
+		Restart();
 		Play("tap LogInNO", "tap Dugme Load", "wait 2");
-		LoadKartica red = GameObject.Find("LOAD_red_2").GetComponent<LoadKartica>();
-		float before = red.animation["Load scroll"].normalizedTime;
+		Transform red = GameObject.Find("LOAD_red_2").transform;
+		float y = red.localPosition.y;
+		Play("drag KARTICA LOAD 0 0.5 0.8 0.5 0.3");
+		Assert.True(red.localPosition.y < y);
 		Play("drag KARTICA LOAD 0 0.5 0.2 0.5 3", "wait 3");
-		Assert.NotEqual(before, red.animation["Load scroll"].normalizedTime);
-		Assert.Equal(0, red.MyCurrentCardNum);
+		// Top to bottom, each row holds the card before the one above it.
+		int[] cards = Enumerable.Range(0, 4).Select(r => GameObject.Find("LOAD_red_" + r)).OrderByDescending(r => r.transform.localPosition.y).Select(r => r.GetComponent<LoadKartica>().MyCurrentCardNum).ToArray();
+		Assert.NotEqual(new[] { 3, 2, 1, 0 }, cards);
+		for (int i = 1; i < 4; i++)
+			Assert.Equal((cards[i - 1] + 4) % 5, cards[i]);
 	}
 
 	[Fact]
