@@ -106,8 +106,7 @@ public class InterfejsMain : MonoBehaviour {
 			BackToMain();
 			}
 			else if(!GameObject.Find("MENI prvi").transform.FindChild("Dugme Load").renderer.enabled){
-			// Uses the last released item, which is null if nothing has been tapped yet.
-			AnimationExtensions.PlayFromEnd(releasedItem.transform.parent.animation, "Settings izlazi");	
+			AnimationExtensions.PlayFromEnd(GameObject.Find("MENI prvi").animation, "Settings izlazi");	
 			}
 			else{
 				Parser.ShowAd("Exit");

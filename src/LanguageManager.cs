@@ -24,13 +24,14 @@ public class LanguageManager : MonoBehaviour
 		Ucitaj(PlayerPrefs.GetInt("Language", 1));
 	}
 
-	/// <summary>The menu's texts once every script of the scene is awake (the sound's state among them).</summary>
+	/// <summary>The menu's and album's texts once every script of the scene is awake (the sound's state among them).</summary>
 	void Start()
 	{
 		if (GameObject.Find("MENI prvi") != null)
 		{
 			GameObject.Find("Izabrana zastava").GetComponent<SpriteRenderer>().sprite = GameObject.Find("Izabrana zastava" + PlayerPrefs.GetInt("Language", 1)).GetComponent<SpriteRenderer>().sprite;
 			SetMeni();
+			GameObject.Find("Load Album").GetComponent<LoadKarticeManager>().SetLanguage();
 		}
 	}
 
@@ -39,10 +40,8 @@ public class LanguageManager : MonoBehaviour
 		XmlDocument doc = new XmlDocument();
 		doc.LoadXml(((TextAsset)Resources.Load("XML/Language")).text);
 		jezik = (XmlElement)doc.DocumentElement.GetElementsByTagName("Language")[zastava - 1];
-		bool ulogovan = logInStatus == logOut;
 		logIn = Tekst("logIn");
 		logOut = Tekst("logOut");
-		logInStatus = ulogovan ? logOut : logIn;
 		loginError = Tekst("loginError");
 		loginSuccesufull = Tekst("loginSuccesufull");
 		postError = Tekst("postError");
@@ -69,6 +68,7 @@ public class LanguageManager : MonoBehaviour
 		SetText(meni.FindChild("Dugme Rate").FindChild("New Text").gameObject, "rate");
 		SetSoundOn(meni.FindChild("Dugme Sound").FindChild("New Text").gameObject);
 		SetSettings(meni.FindChild("Dugme inventori").FindChild("New Text").gameObject, !meni.FindChild("Dugme Load").GetComponent<SpriteRenderer>().enabled);
+		logInStatus = FB.IsLoggedIn ? logOut : logIn;
 		SetLogInOut(meni.FindChild("Dugme Back").GetChild(0).gameObject);
 	}
 

@@ -12,6 +12,12 @@ public static class MyPlayer
 	public static string myDataUpdateParseList = "clear";
 	public static string myDataUpdateAt = string.Empty;
 
+	/// <summary>The saved values from the first use on, so a reward paid before the menu loads the player adds to them.</summary>
+	static MyPlayer()
+	{
+		SetPlayer();
+	}
+
 	public static void SetPlayer()
 	{
 		myUser = PlayerPrefs.GetString("MyUser", "guest");

@@ -30,12 +30,10 @@ public class SoundManager : MonoBehaviour
 		{
 			DestroyImmediate( gameObject );
 		}
-	}
 
-	void Start () 
-	{
-		// Looked up by name in Start; the Play methods read these fields directly, so calling them
-		// before Start, or with one of these objects absent, reaches a null reference.
+		// Looked up by name in Awake, after a reloaded copy has gone, so a reward paid at start
+		// finds its sound; the Play methods read these fields directly, so with one of these
+		// objects absent they reach a null reference.
 		click =  GameObject.Find( "SoundClick" );
 		shutter = GameObject.Find( "SoundShutter" );
 		buy = GameObject.Find( "SoundBuy" );

@@ -38,6 +38,8 @@ public abstract class Game : IDisposable
 		player.Quit();
 		foreach (var s in statics)
 			s.field.SetValue(null, s.value);
+		// A new process reads the saved player at its first use: MyPlayer's static constructor runs again.
+		unsafe { ((delegate*<void>)typeof(MyPlayer).TypeInitializer.MethodHandle.GetFunctionPointer())(); }
 		DoOnMainThread.ExecuteOnMainThread.Clear();
 		lock (Debug.lines) Debug.lines.Clear();
 		player.Start();

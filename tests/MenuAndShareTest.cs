@@ -30,7 +30,9 @@ public class MenuAndShareTest : Game
 	[Fact]
 	public void AFlagPicksTheLanguageForMenuAlbumAndDesignAndItIsKept()
 	{
-		Play("tap LogInNO", "tap Izabrana zastava", "wait 1");
+		Play("tap LogInNO", "wait 0.5");
+		Assert.Equal("Load?", Text("LOAD_red_0/KARTICA LOAD 0/Textura Dugmici_18/Load?"));
+		Play("tap Izabrana zastava", "wait 1");
 		Assert.True(OnScreen("Izabrana zastava3"));
 		Play("tap Izabrana zastava3", "wait 1");
 		Assert.False(OnScreen("Izabrana zastava3"));
@@ -55,7 +57,7 @@ public class MenuAndShareTest : Game
 		Play("tap Dugme inventori", "wait 1");
 		Assert.True(OnScreen("Dugme New"));
 		Assert.Equal("Settings", Text("MENI prvi/Dugme inventori/New Text"));
-		Play("tap Dugme inventori", "wait 1", "key Escape", "wait 1");
+		Play("tap Dugme inventori", "wait 1", "tap Izabrana zastava", "wait 1", "tap Izabrana zastava3", "wait 1", "key Escape", "wait 1");
 		Assert.True(OnScreen("Dugme New"));
 		Assert.False(Logged("StartCMSAction Exit"));
 		Play("key Escape");

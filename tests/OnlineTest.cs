@@ -98,6 +98,7 @@ public class OnlineTest : Game
 		Play("tap Tekst cirkoni", "wait 2", "tap Rhinestone_0", "wait 0.5", "tap Change", "wait 1.5", "tap Predmet za kupovinu1", "tap Predmet za kupovinu1", "wait 3");
 		Play("tap Hand", "wait 1.5", "tap Next", "wait 1.5", "tap Next", "wait 1", "tap FinishSaveClose", "wait 3");
 		Assert.Equal(0, Engine.LoadedScene);
+		Assert.Equal(LanguageManager.logOut, GameObject.Find("MENI prvi").transform.FindChild("Dugme Back").GetChild(0).GetComponent<TextMesh>().text);
 		Settle(() => Account("guest-to-account").Get<int>("coins") == 160);
 		Assert.Equal(new[] { "lak6", "cirkon6" }, Account("guest-to-account").Get<IList<string>>("listItem"));
 		FB.Logout();
@@ -168,6 +169,14 @@ public class OnlineTest : Game
 		Assert.Equal(300, MyPlayer.myMoney);
 		Play("tap Download", "pause", "resume");
 		Assert.Equal(300, MyPlayer.myMoney);
+		// Started again instead of resumed: the reward adds to the saved coins, once.
+		PlayerPrefs.DeleteKey("https://play.google.com/store/apps/details?id=com.example.install");
+		Play("tap Download");
+		Restart();
+		Assert.Equal(600, MyPlayer.myMoney);
+		Assert.False(Logged("Exception"));
+		Restart();
+		Assert.Equal(600, PlayerPrefs.GetInt("MyMoney"));
 	}
 
 	[Fact]
