@@ -69,15 +69,13 @@ namespace Host
 
 		public void Tap(string name)
 		{
-			Vector2 size;
-			Press(ScreenPoint(name, 0.5f, 0.5f, out size));
+			Press(ScreenPoint(name, 0.5f, 0.5f, out _));
 		}
 
 		/// <summary>A tap on that very object, where several share its name.</summary>
 		public void Tap(GameObject g)
 		{
-			Vector2 size;
-			Press(Through(g, 0.5f, 0.5f, out size));
+			Press(Through(g, 0.5f, 0.5f, out _));
 		}
 
 		void Press(Vector3? at)
@@ -121,8 +119,7 @@ namespace Host
 		/// <summary>The tappable objects on screen, each through the camera that sees it first.</summary>
 		public static List<GameObject> Look()
 		{
-			Vector2 size;
-			return Tappable().Where(g => Through(g, 0.5f, 0.5f, out size) != null).ToList();
+			return Tappable().Where(g => Through(g, 0.5f, 0.5f, out _) != null).ToList();
 		}
 
 		static IEnumerable<GameObject> Tappable()

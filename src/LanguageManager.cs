@@ -31,7 +31,6 @@ public class LanguageManager : MonoBehaviour
 		{
 			GameObject.Find("Izabrana zastava").GetComponent<SpriteRenderer>().sprite = GameObject.Find("Izabrana zastava" + PlayerPrefs.GetInt("Language", 1)).GetComponent<SpriteRenderer>().sprite;
 			SetMeni();
-			GameObject.Find("Load Album").GetComponent<LoadKarticeManager>().SetLanguage();
 		}
 	}
 
@@ -70,6 +69,7 @@ public class LanguageManager : MonoBehaviour
 		SetSettings(meni.FindChild("Dugme inventori").FindChild("New Text").gameObject, !meni.FindChild("Dugme Load").GetComponent<SpriteRenderer>().enabled);
 		logInStatus = FB.IsLoggedIn ? logOut : logIn;
 		SetLogInOut(meni.FindChild("Dugme Back").GetChild(0).gameObject);
+		GameObject.Find("Load Album").GetComponent<LoadKarticeManager>().SetLanguage();
 	}
 
 	public void SetLogInOut(GameObject textObject)
@@ -115,7 +115,6 @@ public class LanguageManager : MonoBehaviour
 		PlayerPrefs.Save();
 		Ucitaj(zastava);
 		SetMeni();
-		GameObject.Find("Load Album").GetComponent<LoadKarticeManager>().SetLanguage();
 	}
 
 	public void setChangeLanguageSceneFarbanje()
