@@ -127,6 +127,10 @@ public class SavedDesignsTest : Game
 		Assert.False(File.Exists(Path.Combine(data, "thumbScreenShoot2.png")));
 		Assert.Empty(Directory.GetFiles(Path.Combine(data, "Save/Textures")));
 		Assert.Equal(2, Parser.listSaveItem.Count);
+		player.Tap(Card("0").transform.FindChild("Delete").gameObject);
+		Play("wait 1", "tap Textura Dugmici_11", "wait 2");
+		Assert.Equal(new[] { "1" }, SavedNumbers(data));
+		Assert.False(Logged("Exception"));
 	}
 
 	[Fact]

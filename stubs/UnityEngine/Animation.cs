@@ -63,7 +63,6 @@ namespace UnityEngine
 			s.enabled = true;
 			s.justStarted = true;
 			s.version++;
-			SampleState(s);
 			return true;
 		}
 
