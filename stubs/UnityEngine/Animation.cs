@@ -27,7 +27,6 @@ namespace UnityEngine
 	{
 		internal AnimationClip clip;
 		internal bool justStarted;
-		internal int version;
 		public float time;
 		public float speed = 1;
 		public bool enabled;
@@ -62,7 +61,6 @@ namespace UnityEngine
 			foreach (AnimationState o in states.Values) if (o != s) o.enabled = false;
 			s.enabled = true;
 			s.justStarted = true;
-			s.version++;
 			return true;
 		}
 
@@ -88,7 +86,6 @@ namespace UnityEngine
 				bool first = s.justStarted;
 				s.justStarted = false;
 				s.time = t1;
-				int version = s.version;
 				SampleState(s);
 				if (end) s.enabled = false;
 				var due = s.clip.events.Where(e => s.speed > 0
@@ -100,7 +97,6 @@ namespace UnityEngine
 					if (destroyed) return;
 					gameObject.SendMessage(e.function, e.parameter);
 				}
-				if (s.version != version) continue;
 			}
 		}
 
