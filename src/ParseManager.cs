@@ -150,6 +150,7 @@ public class ParseManager : MonoBehaviour
 			{
 				
 				Debug.Log ("+-------------------------------------------- Save uspesan !!!");
+				DoOnMainThread.ExecuteOnMainThread.Enqueue (() => {
 				MyPlayer.myDataUpdateAt=userParse.UpdatedAt.ToString();
 				MyPlayer.SetMyDataUpdateAt();
 				MyPlayer.myDataUpdateParseList="clear";
@@ -161,7 +162,6 @@ public class ParseManager : MonoBehaviour
 				userParse["lastDailyRewards"] =userParse.CreatedAt.Value;
 				userParse["lastStartTime"] =userParse.CreatedAt.Value;
 				userParse.SaveAsync();
-				DoOnMainThread.ExecuteOnMainThread.Enqueue (() => {
 					PlayerPrefs.SetString("LastStartTime",userParse.CreatedAt.Value.ToString());
 					PlayerPrefs.SetString("LastDailyRewards",userParse.CreatedAt.Value.ToString());
 					PlayerPrefs.SetInt("DailyRewadsLevel",0);
@@ -257,10 +257,12 @@ public class ParseManager : MonoBehaviour
 					Debug.Log ("-------------------------------------------- Greska pri uploadu!!!");
 				else
 				{
+					DoOnMainThread.ExecuteOnMainThread.Enqueue (() => {
 					MyPlayer.myDataUpdateAt=userParse.UpdatedAt.ToString();
 					MyPlayer.SetMyDataUpdateAt();
 					MyPlayer.myDataUpdateParseList="clear";
 					MyPlayer.SetMyDataUpdateParse();
+					});
 				}
 				
 			});

@@ -101,6 +101,7 @@ public class OnlineTest : Game
 		Assert.Equal(LanguageManager.logOut, GameObject.Find("MENI prvi").transform.FindChild("Dugme Back").GetChild(0).GetComponent<TextMesh>().text);
 		Settle(() => Account("guest-to-account").Get<int>("coins") == 160);
 		Assert.Equal(new[] { "lak6", "cirkon6" }, Account("guest-to-account").Get<IList<string>>("listItem"));
+		Settle(() => MyPlayer.myDataUpdateParseList == "clear");
 		FB.Logout();
 		Play("tap LogInYES", "wait 4");
 		Settle(() => MyPlayer.myMoney == 160);

@@ -59,7 +59,8 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Kept in PlayerPrefs.txt in the data folder, so a second start sees the first.</summary>
+	/// <summary>Kept in PlayerPrefs.txt in the data folder, so a second start sees the first. Like the
+	/// engine's, it works on the main thread only: a call from a task on a worker thread throws.</summary>
 	public static class PlayerPrefs
 	{
 		static readonly object gate = new object();
@@ -71,6 +72,7 @@ namespace UnityEngine
 		{
 			get
 			{
+				if (System.Threading.Tasks.Task.CurrentId != null && System.Threading.Thread.CurrentThread.IsThreadPoolThread) throw new InvalidOperationException("PlayerPrefs can only be called from the main thread");
 				if (values != null) return values;
 				values = new Dictionary<string, object>();
 				if (File.Exists(FilePath))
