@@ -115,7 +115,7 @@ public class InterfejsMain : MonoBehaviour {
 			}
         if (Input.GetMouseButtonDown(0))
         {
-            clickedItem = RaycastFunction(Input.mousePosition);
+            clickedItem = GameObject.Find("Loading_0").GetComponent<SpriteRenderer>().enabled ? null : RaycastFunction(Input.mousePosition);
 
             // Taps are ignored while Loading_0 is visible, so no button reacts during a scene
             // change.

@@ -25,6 +25,13 @@ public class MenuAndShareTest : Game
 		Restart();
 		Assert.False(SoundManager.soundOn);
 		Assert.Equal("Sound off", Text("MENI prvi/Dugme Sound/New Text"));
+		// While the loading picture shows, a tap neither switches nor shrinks the button.
+		Play("tap LogInNO", "tap Dugme inventori", "wait 1");
+		GameObject.Find("Loading_0").GetComponent<SpriteRenderer>().enabled = true;
+		Vector3 size = GameObject.Find("Dugme Sound").transform.localScale;
+		Play("tap Dugme Sound");
+		Assert.False(SoundManager.soundOn);
+		Assert.Equal(size, GameObject.Find("Dugme Sound").transform.localScale);
 	}
 
 	[Fact]
