@@ -10,6 +10,7 @@ public class LoadItem : MonoBehaviour {
 	GameObject loading;
 	Material matThumbBase;
 	bool isDirty = false;
+	int loadNumber = 0;
 	
 	// Use this for initialization
 	void Awake () {
@@ -145,12 +146,18 @@ public class LoadItem : MonoBehaviour {
 	}
 	IEnumerator DownloadImage (string urlThumb) 
 	{
+		// Only the newest load of this item may show its thumbnail.
+		int myLoad = ++loadNumber;
 		clearItem();
 		yield return new WaitForEndOfFrame();
 		// Parser.semafor counts loads in progress; while it is above the limit this load waits,
-		// and stops if the item has since been given another save.
+		// and stops if the item has since been cleared or given another save.
 		while(Parser.semafor>Parser.semaforLimit)
 		{
+			if(mySave==null)
+			{
+				yield break;
+			}
 			string fileUrl;
 			if(mySave.indexName==0 || mySave.indexName==1) //sample
 			{
@@ -195,7 +202,7 @@ public class LoadItem : MonoBehaviour {
 					yield break;
 				}else
 				{
-					if(isDirty)
+					if(isDirty || myLoad!=loadNumber)
 					{
 						Debug.Log("1. Thumb is dirty!!!");
 						Parser.semafor--;
@@ -228,7 +235,7 @@ public class LoadItem : MonoBehaviour {
 			
 			// The item may have been cleared or reassigned while loading, so the texture is thrown
 			// away in that case.
-			if(isDirty)
+			if(isDirty || myLoad!=loadNumber)
 			{
 				Debug.Log("Thumb is dirty!!!");
 				Parser.semafor--;
@@ -239,6 +246,12 @@ public class LoadItem : MonoBehaviour {
 			newMaterial.SetTexture("_node_2",tex);
 			newMaterial.color = Color.white;
 			yield return new WaitForEndOfFrame();
+			// A thumbnail an earlier load of this item put on goes with its texture.
+			if(this.transform.FindChild("ThumbLoad").renderer.material != matThumbBase)
+			{
+				Destroy(this.transform.FindChild("ThumbLoad").renderer.material.GetTexture("_node_2"));
+				Destroy(this.transform.FindChild("ThumbLoad").renderer.material);
+			}
 			this.transform.FindChild("ThumbLoad").renderer.material = newMaterial;
 			
 			

@@ -89,8 +89,8 @@ public class SakaBase : MonoBehaviour {
 	
 	public void SetSaka(SakaItem saka)
 	{
+		this.SetShape(saka.noktiShape);
 		sakaItem = saka;
-		this.SetShape(sakaItem.noktiShape);
 		this.SetBojaKoze(sakaItem.bojaKozeIndex);
 		for(int i = 1; i<=5; i++)
 		{
