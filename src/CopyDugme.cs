@@ -36,9 +36,9 @@ public class CopyDugme : MonoBehaviour {
 		gameObject.GetComponent<LineRenderer>().renderer.material.mainTextureScale = new Vector2(distance*1.5f,1);
 		
 		// Pulls each end 0.9 units inward so the line does not overlap the buttons; a distance of
-		// 0.1 or 0 divides by zero.
+		// 0.9 or 0 divides by zero.
 		A = Vector3.Lerp (A, B, distX / distance);
-		B = Vector3.Lerp (B, A, distX / (distance-0.1f));
+		B = Vector3.Lerp (B, A, distX / (distance-distX));
 		
 	
 		gameObject.GetComponent<LineRenderer>().SetPosition(0, A);

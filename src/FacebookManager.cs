@@ -368,8 +368,9 @@ public class FacebookManager : MonoBehaviour
     }
     private void OnApplicationPause(bool pauseStatus) {
         if (!pauseStatus){
-            // Returning from the page visit triggers a likes query to decide the reward.
+            // Returning from the page visit triggers one likes query to decide the reward.
             if (otisaoDaLajkuje) {
+                    otisaoDaLajkuje = false;
                     FB.API("/" + FB.UserId + "/likes", HttpMethod.GET, UserLikesCallback);
             }
             else {
@@ -401,7 +402,7 @@ public class FacebookManager : MonoBehaviour
             List<object> listaLajkova = new List<object>();
             listaLajkova = (List<object>)data;
 
-            Debug.Log(listaLajkova[0].ToString() + " --> " + listaLajkova.Count);
+            Debug.Log((listaLajkova.Count > 0 ? listaLajkova[0].ToString() : "") + " --> " + listaLajkova.Count);
 
             for (int index = 0; index < listaLajkova.Count; index++) {
                 Dictionary<string, object> objekatLajka = listaLajkova[index] as Dictionary<string, object>;

@@ -101,7 +101,7 @@ public class Interfejs : MonoBehaviour {
 		GameObject.Find ("Copy").animation.SetOnStart("Edit izlazi");
 		GameObject.Find ("ResetAll").animation.SetOnStart("Edit izlazi");
 		GameObject.Find ("cirkon interfejs").animation.SetOnStart("Cirkon interfejs izlazi");
-		// The Copy paste collider is enabled by Copy and disabled again after it is tapped.
+		// The Copy paste collider is enabled while Copy shows copy mode, and disabled after a tap.
 		GameObject.Find ("Copy paste").GetComponent<BoxCollider>().enabled = false;
 		
 		MyPlayer.SetPlayer();
@@ -394,7 +394,7 @@ public class Interfejs : MonoBehaviour {
 							HideHolderComandCopy();
 						}
 						
-						GameObject.Find ("Copy paste").GetComponent<BoxCollider>().enabled = true;
+						GameObject.Find ("Copy paste").GetComponent<BoxCollider>().enabled = copyActiveState != -1;
 						
 					} else if (releasedItem.name == "Copy paste") {
 						if (copyActiveState == -1) {
@@ -558,7 +558,7 @@ public class Interfejs : MonoBehaviour {
 					
 					else if (releasedItem.name == "JewelRemove") {
 						jewelovanje.RemoveJewel();
-						SetJewelEditComandHolder(new Vector3(500, 500, 0));
+						SetJewelEditComandHolder(new Vector3(-500, -500, 0));
 					}
 					
 					else if (releasedItem.name.IndexOf("NoktiShape_") != -1) {
@@ -1023,6 +1023,7 @@ public class Interfejs : MonoBehaviour {
 					if(originalLines[indx].Contains("https")) {
 						originalLines[indx] = originalLines[indx].Replace ("https://", "");
 						originalLines[indx] = originalLines[indx].Replace ("//:https", "");
+						currentLine = originalLines[indx] + " ";
 					}
 				}
 				

@@ -28,8 +28,8 @@ public class Jewelovanje : MonoBehaviour {
             if (jewel != null){
 				ShowJewelEditCommandHolder(jewel);
             }else{
-                // Tapping empty space parks the panel at screen point (500, 500), off screen.
-                GameObject.Find("Interfejs kamera").GetComponent<Interfejs>().SetJewelEditComandHolder(new Vector3(500, 500, 0));
+                // Tapping empty space parks the panel at screen point (-500, -500), off screen.
+                GameObject.Find("Interfejs kamera").GetComponent<Interfejs>().SetJewelEditComandHolder(new Vector3(-500, -500, 0));
             }
 		}
 	}

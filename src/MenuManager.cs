@@ -102,7 +102,12 @@ public partial class MenuManager : MonoBehaviour
 		GameObject.Find("CanvasCamera").GetComponent<Camera>().enabled = true;
 		GameObject.Find("WatherMark").GetComponent<SpriteRenderer>().enabled = false;
 		// The capture is screen sized with no alpha and no mipmaps. For example, a 1080x1920
-		// screen gives a 1080x1920 RGB24 texture.
+		// screen gives a 1080x1920 RGB24 texture. The previous share's capture and sprite go first.
+		if (this.textureForShare != null)
+		{
+			UnityEngine.Object.Destroy(this.imageForShare.sprite);
+			UnityEngine.Object.Destroy(this.textureForShare);
+		}
 		this.textureForShare = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 		this.textureForShare.ReadPixels(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), 0, 0);
 		this.textureForShare.Apply(false);
@@ -1148,11 +1153,14 @@ public partial class MenuManager : MonoBehaviour
 					if (text == "ColoringMenu")
 					{
 						flag = false;
+						int count = this.menuHistory.Count;
 						this.ShowColoringPanel();
-						// ShowColoringPanel goes through ShowMenu, which pushes the current menu.
-						// Two entries are removed: the one it just pushed and the ColoringMenu
-						// entry itself.
-						this.menuHistory.RemoveAt(this.menuHistory.Count - 1);
+						// ShowColoringPanel goes through ShowMenu, which may push the current menu.
+						// The entry it pushed, if any, is removed, and the ColoringMenu entry itself.
+						if (this.menuHistory.Count > count)
+						{
+							this.menuHistory.RemoveAt(this.menuHistory.Count - 1);
+						}
 						this.menuHistory.RemoveAt(this.menuHistory.Count - 1);
 					}
 				}

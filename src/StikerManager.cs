@@ -143,7 +143,7 @@ public class StikerManager : MonoBehaviour {
 		gvir.transform.parent = currentNail.FindChild("CirkonHolder").transform ;
 		
 		gvir.transform.localPosition  = startPosition;
-		gvir.transform.localRotation = new Quaternion(0,0,0,0); 
+		gvir.transform.localRotation = Quaternion.identity; 
 
 		gvir.GetComponent<Cirkon>().SetCirkon( data.GetCopy() );
 
