@@ -115,11 +115,11 @@ public class InterfejsMain : MonoBehaviour {
 			}
         if (Input.GetMouseButtonDown(0))
         {
-            clickedItem = GameObject.Find("Loading_0").GetComponent<SpriteRenderer>().enabled ? null : RaycastFunction(Input.mousePosition);
-
             // Taps are ignored while Loading_0 is visible, so no button reacts during a scene
             // change.
-            if ((clickedItem != null) && !GameObject.Find("Loading_0").GetComponent<SpriteRenderer>().enabled )            
+            clickedItem = GameObject.Find("Loading_0").GetComponent<SpriteRenderer>().enabled ? null : RaycastFunction(Input.mousePosition);
+
+            if (clickedItem != null)
             {
 
                 if (clickedItem.name == "Dugme New" || clickedItem.name == "Dugme inventori" || clickedItem.name == "Dugme Load" || clickedItem.name == "Dugme Sound" || clickedItem.name == "Dugme Back"
