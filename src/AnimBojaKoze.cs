@@ -4,10 +4,6 @@ public class AnimBojaKoze : MonoBehaviour
 {
 	private InterfejsAnimacije interfaceAnimacije;
 
-	public AnimBojaKoze()
-	{
-	}
-
 	private void Start()
 	{
 		interfaceAnimacije = GameObject.Find("Interfejs kamera").GetComponent<InterfejsAnimacije>();

@@ -9,10 +9,6 @@ public class AnimCeoShop : MonoBehaviour
 	/// </summary>
 	private float alphaGradient = 6f;
 
-	public AnimCeoShop()
-	{
-	}
-
 	private void Start()
 	{
 		maskaScroll = GameObject.Find("MaskaScroll");

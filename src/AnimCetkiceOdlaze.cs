@@ -6,10 +6,6 @@ public class AnimCetkiceOdlaze : MonoBehaviour
 
 	private InterfejsAnimacije interfaceAnimacije;
 
-	public AnimCetkiceOdlaze()
-	{
-	}
-
 	private void Start()
 	{
 		interfaceAnimacije = GameObject.Find("Interfejs kamera").GetComponent<InterfejsAnimacije>();

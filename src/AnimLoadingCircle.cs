@@ -4,10 +4,6 @@ public class AnimLoadingCircle : MonoBehaviour
 {
 	private InterfejsAnimacije interfaceAnimacije;
 
-	public AnimLoadingCircle()
-	{
-	}
-
 	private void Start()
 	{
 		interfaceAnimacije = GameObject.Find("Interfejs kamera").GetComponent<InterfejsAnimacije>();

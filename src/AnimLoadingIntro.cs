@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class AnimLoadingIntro : MonoBehaviour
 {
-	public AnimLoadingIntro()
-	{
-	}
-
 	/// <summary>
 	/// After a forward intro the menu polish clip plays from its end, and the idle clip starts 0.5
 	/// s later.

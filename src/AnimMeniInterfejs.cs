@@ -4,10 +4,6 @@ public class AnimMeniInterfejs : MonoBehaviour
 {
 	private InterfejsAnimacije interfaceAnimacije;
 
-	public AnimMeniInterfejs()
-	{
-	}
-
 	private void Start()
 	{
 		interfaceAnimacije = GameObject.Find("Interfejs kamera").GetComponent<InterfejsAnimacije>();

@@ -4,10 +4,6 @@ public class AnimOblikNoktaDesni : MonoBehaviour
 {
 	private InterfejsAnimacije interfaceAnimacije;
 
-	public AnimOblikNoktaDesni()
-	{
-	}
-
 	private void Start()
 	{
 		interfaceAnimacije = GameObject.Find("Interfejs kamera").GetComponent<InterfejsAnimacije>();

@@ -4,10 +4,6 @@ public class AnimOblikNoktaLevi : MonoBehaviour
 {
 	private InterfejsAnimacije interfaceAnimacije;
 
-	public AnimOblikNoktaLevi()
-	{
-	}
-
 	private void Start()
 	{
 		interfaceAnimacije = GameObject.Find("Interfejs kamera").GetComponent<InterfejsAnimacije>();

@@ -6,10 +6,6 @@ public class AnimPaleteOdlaze : MonoBehaviour
 
 	private InterfejsAnimacije interfaceAnimacije;
 
-	public AnimPaleteOdlaze()
-	{
-	}
-
 	private void Start()
 	{
 		interfaceAnimacije = GameObject.Find("Interfejs kamera").GetComponent<InterfejsAnimacije>();

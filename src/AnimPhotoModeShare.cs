@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class AnimPhotoModeShare : MonoBehaviour
 {
-	public AnimPhotoModeShare()
-	{
-	}
-
 	private void Start()
 	{
 	}

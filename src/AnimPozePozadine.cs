@@ -15,10 +15,6 @@ public class AnimPozePozadine : MonoBehaviour
 
 	private string lastPoza = "Poza1";
 
-	public AnimPozePozadine()
-	{
-	}
-
 	private void Start()
 	{
 	}

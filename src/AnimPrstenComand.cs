@@ -4,10 +4,6 @@ public class AnimPrstenComand : MonoBehaviour
 {
 	private Interfejs interfaceObj;
 
-	public AnimPrstenComand()
-	{
-	}
-
 	private void Start()
 	{
 		interfaceObj = GameObject.Find("Interfejs kamera").GetComponent<Interfejs>();

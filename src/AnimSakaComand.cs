@@ -6,10 +6,6 @@ public class AnimSakaComand : MonoBehaviour
 
 	private InterfejsAnimacije interfaceAnimacije;
 
-	public AnimSakaComand()
-	{
-	}
-
 	private void Start()
 	{
 		interfaceAnimacije = GameObject.Find("Interfejs kamera").GetComponent<InterfejsAnimacije>();

@@ -6,10 +6,6 @@ public class AnimSingleNokatComand : MonoBehaviour
 
 	private InterfejsAnimacije interfaceAnimacije;
 
-	public AnimSingleNokatComand()
-	{
-	}
-
 	private void Start()
 	{
 		interfaceAnimacije = GameObject.Find("Interfejs kamera").GetComponent<InterfejsAnimacije>();

@@ -22,7 +22,6 @@ public class GiftLogic : MonoBehaviour
 	private int[] dani = new int[]{2,2,2,2,2,2,2,2,2,2,2,2,2,2,2 };
     private Dictionary<string, int> dicNotifikacijeID;
     private Dictionary<string, string> dicNotifikacijeText;
-    private static Dictionary<string, int> cp;
     void Start() {
 
     }

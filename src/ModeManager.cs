@@ -168,10 +168,6 @@ public class ModeManager : MonoBehaviour {
         Stikerovanje.isInStikerovanjeMode = false;
     }
 
-    static Dictionary<string, int> ca;
-    static Dictionary<string, int> cb;
-
-
     public void StopAllAnimation() {
         animation.Stop("Cirkon kategorija");
         animation.Stop("jewels kategorija");

@@ -182,6 +182,4 @@ public class ShopKartica : MonoBehaviour {
 			}
 		}
 	}
-
-	private static Dictionary<string, int> cc;
 }

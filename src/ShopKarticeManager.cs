@@ -26,10 +26,6 @@ public class ShopKarticeManager : MonoBehaviour {
     private Vector3 myOldPosition;
     String karticaScrol = "SCROLL shopa";
     private String lastCategory = "null";
-    /// <summary>
-    /// Not read or written anywhere in this class.
-    /// </summary>
-    private static Dictionary<string,int> cd;
 
     /// <summary>
     /// Started by name, which is why StopOpenCategory can stop it with
