@@ -31,11 +31,11 @@ public class AnimCopy : MonoBehaviour {
 		// so the chain runs the same way it was started.
 		if(animation["Edit izlazi"].speed==1)
 		{
-			(transform.parent.FindChild("ResetAll").animation).PlayFromStart("Edit izlazi");
+			transform.parent.FindChild("ResetAll").animation.PlayFromStart("Edit izlazi");
 		}
 		else if(animation["Edit izlazi"].speed==-1)
 		{
-			(transform.parent.FindChild("ResetAll").animation).PlayFromEnd("Edit izlazi");
+			transform.parent.FindChild("ResetAll").animation.PlayFromEnd("Edit izlazi");
 		}
 	}
 }

@@ -21,11 +21,11 @@ public class AnimPreview : MonoBehaviour {
 		// Hands the chain on to sibling "ResetAll" in the same direction this clip played.
 		if(animation["Edit izlazi"].speed==1)
 		{
-			(transform.parent.FindChild("ResetAll").animation).PlayFromStart("Edit izlazi");
+			transform.parent.FindChild("ResetAll").animation.PlayFromStart("Edit izlazi");
 		}
 		else if(animation["Edit izlazi"].speed==-1)
 		{
-			(transform.parent.FindChild("ResetAll").animation).PlayFromEnd("Edit izlazi");
+			transform.parent.FindChild("ResetAll").animation.PlayFromEnd("Edit izlazi");
 		}
 	}
 }

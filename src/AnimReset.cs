@@ -24,11 +24,11 @@ public class AnimReset : MonoBehaviour {
 			// Speed 1 plays "Undo" from the start, speed -1 from the end.
 			if(animation["Edit izlazi"].speed==1)
 			{
-				(transform.parent.FindChild("Undo").animation).PlayFromStart("Edit izlazi");
+				transform.parent.FindChild("Undo").animation.PlayFromStart("Edit izlazi");
 			}
 			else if(animation["Edit izlazi"].speed==-1)
 			{
-				(transform.parent.FindChild("Undo").animation).PlayFromEnd("Edit izlazi");
+				transform.parent.FindChild("Undo").animation.PlayFromEnd("Edit izlazi");
 			}
 		}
 	}

@@ -17,7 +17,7 @@ public class Cirkon : MonoBehaviour {
 		dataItem = data;
 		
 		// Shares the template's mesh by child name; a name with no matching child throws here.
-		gameObject.GetComponent<MeshFilter>().mesh = ((Transform)rhinstoneMesh.FindChild(dataItem.mesh)).GetComponent<MeshFilter>().mesh;
+		gameObject.GetComponent<MeshFilter>().mesh = rhinstoneMesh.FindChild(dataItem.mesh).GetComponent<MeshFilter>().mesh;
 		gameObject.renderer.material.SetColor("_BaseColor",dataItem.baseColor);
 	}
 

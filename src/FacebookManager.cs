@@ -398,9 +398,7 @@ public class FacebookManager : MonoBehaviour
         else {
             Dictionary<string,object> responseObject = Json.Deserialize(result.Text) as Dictionary<string,object> ;
             Debug.Log("juju: " + responseObject["paging"].ToString());
-            object data = (object) responseObject["data"];
-            List<object> listaLajkova = new List<object>();
-            listaLajkova = (List<object>)data;
+            List<object> listaLajkova = (List<object>)responseObject["data"];
 
             Debug.Log((listaLajkova.Count > 0 ? listaLajkova[0].ToString() : "") + " --> " + listaLajkova.Count);
 

@@ -114,7 +114,7 @@ public class Interfejs : MonoBehaviour {
 		current.transform.position = new Vector3(camera.ScreenToWorldPoint(Vector3.zero).x + 0.68f, current.transform.position.y, current.transform.position.z);
 		// Height divided by width. Above 0.7, for example 768 / 1024 = 0.75, the panels shrink to
 		// 0.8 (the rhinestone panel to 0.7). At 16:9, 1080 / 1920 = 0.5625, they keep full size.
-		aspectRatio = (float)Screen.height/(float)Screen.width;
+		aspectRatio = (float)Screen.height/Screen.width;
 		
 		Debug.Log("------------------------------------------------------------------- " + aspectRatio );
 		if(aspectRatio > 0.7f){
@@ -426,7 +426,7 @@ public class Interfejs : MonoBehaviour {
 								item.GetComponent<LineRenderer>().enabled = true;
 								
 								if (releasedItem.name != item.name) {
-									item.GetComponent<CopyDugme>().PlayIdle((float)((index - 1) * 0.2f));
+									item.GetComponent<CopyDugme>().PlayIdle((index - 1) * 0.2f);
 								}
 							}
 							
@@ -846,7 +846,7 @@ public class Interfejs : MonoBehaviour {
 	
 	public void HideUndoButton() {
 		// Hiding moves the button far off-screen on x instead of disabling it.
-		undoButton.transform.localPosition = new Vector3((float)555.65894f, -2.373047f, 0.532259f);
+		undoButton.transform.localPosition = new Vector3(555.65894f, -2.373047f, 0.532259f);
 	}
 	
 	public void HideHolderJewelComand() {
@@ -858,7 +858,7 @@ public class Interfejs : MonoBehaviour {
 		holderJewelComand.transform.localPosition = new Vector3(-163.341f, 0.9492151f, 0);
 		
 		foreach (Transform item in holderJewelComand.transform) {
-			(item as Transform).animation.PlayFromStart("Bira prst");
+			item.animation.PlayFromStart("Bira prst");
 		}
 	}
 	
@@ -922,18 +922,18 @@ public class Interfejs : MonoBehaviour {
 		
 		Transform tempModoPhotoShare = GameObject.Find ("PHOTO MODE SHARE").transform;
 		
-		float tempAspect = (float)Screen.height/(float)Screen.width;
+		float tempAspect = (float)Screen.height/Screen.width;
 		
 		// Crops the preview to a centred square. For example, aspect 0.5625 gives x scale 0.5625
 		// and offset (1 - 0.5625) / 2 = 0.21875.
-		tempModoPhotoShare.FindChild("Photo_0").GetChild(0).renderer.material.mainTextureScale = new Vector2(tempAspect * 1, 1);
+		tempModoPhotoShare.FindChild("Photo_0").GetChild(0).renderer.material.mainTextureScale = new Vector2(tempAspect, 1);
 		tempModoPhotoShare.FindChild("Photo_0").GetChild(0).renderer.material.mainTextureOffset = new Vector2((1 - tempAspect) / 2, 0);
 		tempModoPhotoShare.FindChild("Photo_0").GetChild(0).renderer.material.mainTexture = texture;
 		tempModoPhotoShare.FindChild("Photo_0").GetChild(0).renderer.material.color = new Color(0.7882353f, 0.7882353f, 0.7882353f, 0.5019608f);
 		
 
 		yield return new WaitForEndOfFrame ();
-		tempModoPhotoShare.transform.localPosition = new Vector3(-166.6672f, 2.686989f, 8.738018f);
+		tempModoPhotoShare.localPosition = new Vector3(-166.6672f, 2.686989f, 8.738018f);
 		tempModoPhotoShare.GetComponent<Animator>().SetInteger("Flag", 1);
 		
 		camera.enabled = true;

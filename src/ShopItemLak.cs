@@ -46,7 +46,7 @@ public class ShopItemLak : ShopItem
 				// Passes the thumb bottle's own materials so the painting manager can copy the
 				// bottle look.
 				farbanjeManager.ChangeMeshBocica(dataItem, itemHolder.transform.GetChild(0).FindChild("DalreRoLak").renderer.material, itemHolder.transform.GetChild(0).FindChild("DalreRoStaklo").renderer.material,itemHolder.transform.GetChild(0).FindChild("poklopac").renderer.material);
-				farbanjeManager.ChangeColor((UnityEngine.Color32)dataItem.mainColor, dataItem.type);
+				farbanjeManager.ChangeColor(dataItem.mainColor, dataItem.type);
 				base.clikOnMe();
 				Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!! Cliknuo sam na thumb Lakovi!");
 			}
