@@ -179,11 +179,10 @@ public class LoadItem : MonoBehaviour {
 			Parser.semafor++;
 			isDirty = false;
 			
-			string url = urlThumb; 
 			Texture2D tex;
-			if(url.Contains("://"))
+			if(urlThumb.Contains("://"))
 			{
-				WWW www = new WWW(url);
+				WWW www = new WWW(urlThumb);
 				yield return www; //Wait for download to complete
 				
 				if(www.error != null)
@@ -210,13 +209,12 @@ public class LoadItem : MonoBehaviour {
 					}else
 					{
 						tex = www.textureNonReadable;
-						var bytes = www.bytes;
 						www.Dispose();
 					}
 				}
 			}else
 			{
-				WWW www = new WWW("file://"+url);
+				WWW www = new WWW("file://"+urlThumb);
 				yield return www;
 				//Wait for load www
 				if(www.error != null)

@@ -34,9 +34,7 @@ public class LoadKartica : MonoBehaviour {
 				// missing entries leave the slot empty.
 				if(myCurrentCardNum*loadKarticaManager.thumbCount<Parser.listSaveItem.Count)
 				{
-					SaveItem savItem ;
-					savItem = Parser.listSaveItem[myCurrentCardNum*loadKarticaManager.thumbCount]; 
-					loadItem0.setSaveItem(savItem);
+					loadItem0.setSaveItem(Parser.listSaveItem[myCurrentCardNum*loadKarticaManager.thumbCount]);
 				}else
 				{
 					loadItem0.ClearData();
@@ -44,9 +42,7 @@ public class LoadKartica : MonoBehaviour {
 				}
 				if(myCurrentCardNum*loadKarticaManager.thumbCount+1<Parser.listSaveItem.Count)
 				{
-					SaveItem savItem ;
-					savItem = Parser.listSaveItem[myCurrentCardNum*loadKarticaManager.thumbCount + 1]; 
-					loadItem1.setSaveItem(savItem);
+					loadItem1.setSaveItem(Parser.listSaveItem[myCurrentCardNum*loadKarticaManager.thumbCount + 1]);
 				}else
 				{
 					loadItem1.ClearData();

@@ -309,8 +309,7 @@ public class ParseManager : MonoBehaviour
 		MyPlayer.myDataUpdateAt=userParse.UpdatedAt.ToString();
 		MyPlayer.SetMyDataUpdateAt();
 		Debug.Log ("+SetDataFromParse2");
-		string temp=userParse.Get<string>("dressedItem");
-		PlayerPrefs.SetString("contentLines",temp);
+		PlayerPrefs.SetString("contentLines",userParse.Get<string>("dressedItem"));
 		PlayerPrefs.Save();
 		PlayerPrefs.SetString("LastStartTime",userParse.Get<DateTime>("lastStartTime").ToString());
 		PlayerPrefs.SetString("LastDailyRewards",userParse.Get<DateTime>("lastDailyRewards").ToString());

@@ -63,7 +63,6 @@ public class RotacijaRuke : MonoBehaviour {
 	}
 	public void RotateHand(float speed)
 	{
-		speed*=1f;
 		// This is the y component of a 90 degree yaw quaternion, about 0.707, used only as a
 		// constant factor.
 		float lefD = Quaternion.Euler(0,90,0).y;

@@ -51,8 +51,7 @@ public class ShopItemCirkon : ShopItem {
                     GameObject.Find("Main Camera").GetComponent<AnimationSaka>().Target = Parser.lastPrstPresed;
                 }
 
-                StikerManager temp = GameObject.Find("Farbanje").GetComponent<StikerManager>();
-                temp.AddCirkon(GameObject.Find("Rhinestone_" + Parser.lastCirkonPresed).GetComponent<Cirkon>().dataItem);
+                GameObject.Find("Farbanje").GetComponent<StikerManager>().AddCirkon(GameObject.Find("Rhinestone_" + Parser.lastCirkonPresed).GetComponent<Cirkon>().dataItem);
 
                 base.clikOnMe();
               

@@ -101,19 +101,16 @@ public class ShopItemLak : ShopItem
 		}
 
 		//Farbanje bocice
-		Material mat1 = (Material)Resources.Load("Material/"+"Lak_"+dataItem.type);
-		LakZaInstancu.transform.FindChild("DalreRoLak").renderer.material=mat1;
+		LakZaInstancu.transform.FindChild("DalreRoLak").renderer.material=(Material)Resources.Load("Material/"+"Lak_"+dataItem.type);
 
 		// Any type other than "regular" gets the glitter cap material.
 		if(dataItem.type == "regular")
 		{
-			Material mat3 = (Material)Resources.Load("Material/"+"lorealpoklopac_regular_11");
-			LakZaInstancu.transform.FindChild("poklopac").renderer.material=mat3;
+			LakZaInstancu.transform.FindChild("poklopac").renderer.material=(Material)Resources.Load("Material/"+"lorealpoklopac_regular_11");
 		}
 		else 
 		{
-			Material mat4 = (Material)Resources.Load("Material/"+"lorealpoklopac_glitter");
-			LakZaInstancu.transform.FindChild("poklopac").renderer.material=mat4;
+			LakZaInstancu.transform.FindChild("poklopac").renderer.material=(Material)Resources.Load("Material/"+"lorealpoklopac_glitter");
 		}
 		
 		// The tint is set after the material assignment, which gives the renderer a fresh instance
