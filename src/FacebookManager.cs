@@ -27,8 +27,8 @@ public class FacebookManager : MonoBehaviour
 
     public void SetLoginButtonText(bool isLogin)
     {
-        GameObject canvas = GameObject.Find("MENI prvi");
-        if (canvas != null)
+        GameObject meni = GameObject.Find("MENI prvi");
+        if (meni != null)
         {
             if (FB.IsLoggedIn)
             {
@@ -41,7 +41,7 @@ public class FacebookManager : MonoBehaviour
 
             // The label is chosen from FB.IsLoggedIn, not from the isLogin argument, so the button
             // reflects the SDK's real session state whatever the caller passes.
-            GameObject.Find("LanguageManager").GetComponent < LanguageManager>().SetLogInOut(canvas.transform.FindChild("Dugme Back").GetChild(0).gameObject);
+            GameObject.Find("LanguageManager").GetComponent < LanguageManager>().SetLogInOut(meni.transform.FindChild("Dugme Back").GetChild(0).gameObject);
         }
     }
     private void Awake()
@@ -447,10 +447,10 @@ public class FacebookManager : MonoBehaviour
     }
 
     public void ShowLogInPopUp() {
-        Transform anim = GameObject.Find("Popup  Log in").transform;
+        Transform popup = GameObject.Find("Popup  Log in").transform;
 
         if (GameObject.Find("MENI prvi") != null){
-            anim.localPosition = new Vector3(-108.92f, 1.252f, 18.944f);
+            popup.localPosition = new Vector3(-108.92f, 1.252f, 18.944f);
             // In the main menu the popup is not shown while the camera has moved away from its
             // home position (x above 0.1).
             if (GameObject.Find("Main Camera").transform.localPosition.x > 0.1f) {
@@ -458,15 +458,15 @@ public class FacebookManager : MonoBehaviour
             }
         }
         else {
-            anim.localPosition = new Vector3(-167.026f, 1.252f, 6.944f);   
+            popup.localPosition = new Vector3(-167.026f, 1.252f, 6.944f);   
         }
-        anim.animation.PlayFromStart("Popup reset");     
+        popup.animation.PlayFromStart("Popup reset");     
     }
 
     public void HideLogInPopUp() {
-        Transform anim = GameObject.Find("Popup  Log in").transform;
-        anim.localPosition = new Vector3(-108.92f, 19.1f, 27.22f);
-        anim.animation.PlayFromEnd("Popup reset");
+        Transform popup = GameObject.Find("Popup  Log in").transform;
+        popup.localPosition = new Vector3(-108.92f, 19.1f, 27.22f);
+        popup.animation.PlayFromEnd("Popup reset");
     }
 
     public void BuyInApp(string what) {

@@ -30,13 +30,13 @@ public class GiftLogic : MonoBehaviour
         if (Parser.serverDateTime != "----") {
             if (!PlayerPrefs.HasKey("LastStartTime")) {
                 Debug.Log("+-------------------------------------------- Set________START_________LastStartTime: " + Parser.serverDateTime.ToString());
-                DateTime dt3 = DateTime.Parse(Parser.serverDateTime, null, System.Globalization.DateTimeStyles.None);
-                PlayerPrefs.SetString("LastStartTime", dt3.ToString());
+                DateTime serverTime = DateTime.Parse(Parser.serverDateTime, null, System.Globalization.DateTimeStyles.None);
+                PlayerPrefs.SetString("LastStartTime", serverTime.ToString());
             }
             if (!PlayerPrefs.HasKey("LastDailyRewards")) {
-                DateTime dt3 = DateTime.Parse(Parser.serverDateTime, null, System.Globalization.DateTimeStyles.None);
-                Debug.Log("+-------------------------------------------- Set________START_________LastDailyRewards: " + dt3.ToString());
-                PlayerPrefs.SetString("LastDailyRewards", dt3.ToString());
+                DateTime serverTime = DateTime.Parse(Parser.serverDateTime, null, System.Globalization.DateTimeStyles.None);
+                Debug.Log("+-------------------------------------------- Set________START_________LastDailyRewards: " + serverTime.ToString());
+                PlayerPrefs.SetString("LastDailyRewards", serverTime.ToString());
             }            
             CheckOnSale();
             ChecklNotificationDailyRewards();
@@ -143,20 +143,20 @@ public class GiftLogic : MonoBehaviour
         if (PlayerPrefs.HasKey("LastStartTime"))
         {
             int dot = 1;
-            DateTime dt2 = DateTime.Parse(PlayerPrefs.GetString("LastDailyRewards"));
-            DateTime dt3 = dt2.AddSeconds(dot * Parser.durationMultiPlicator); 
-            Debug.Log("ChecklNotificationDailyRewards  " + dt2.ToString());
+            DateTime lastDailyRewards = DateTime.Parse(PlayerPrefs.GetString("LastDailyRewards"));
+            DateTime nextDailyRewards = lastDailyRewards.AddSeconds(dot * Parser.durationMultiPlicator); 
+            Debug.Log("ChecklNotificationDailyRewards  " + lastDailyRewards.ToString());
             DateTime server = DateTime.Parse(Parser.serverDateTime, null, System.Globalization.DateTimeStyles.None);
             Debug.Log("ChecklNotificationDailyRewards  " + server.ToString());
-            if (server > dt3)
+            if (server > nextDailyRewards)
             {
                 Debug.Log("Notifikacija daily rewards!");
                 StartCoroutine(GetServerTime("setDaily"));
-                StartCoroutine("WaitInterfaceDailyRewards", dt3);
+                StartCoroutine("WaitInterfaceDailyRewards", nextDailyRewards);
             }
             else
             {
-                dot = (int)(dt3 - server).TotalSeconds;
+                dot = (int)(nextDailyRewards - server).TotalSeconds;
                 StopCoroutine("ReciveNotificationDailyRewards");
                 StartCoroutine("ReciveNotificationDailyRewards", dot + 1);
             }
@@ -191,13 +191,13 @@ public class GiftLogic : MonoBehaviour
     }
     IEnumerator GetServerTime(string mode)
     {
-        string filePath = "https://time.example/servertime";
+        string url = "https://time.example/servertime";
         
         string result = string.Empty;
        
-        if (filePath.Contains("://"))
+        if (url.Contains("://"))
         {
-            WWW www = new WWW(filePath);
+            WWW www = new WWW(url);
             yield return www;
             if (www.error != null)
             {

@@ -289,7 +289,7 @@ public class Interfejs : MonoBehaviour {
 				if(clickedItem.name == releasedItem.name) { 
 					
 					// Stays true only for handled names, so the click sound plays just for those.
-					bool albi = true;
+					bool soundClick = true;
 					
 					if (releasedItem.name == "Previous" &&
 						!GameObject.Find ("KATEGORIJE").GetComponent<ModeManager>().
@@ -776,10 +776,10 @@ public class Interfejs : MonoBehaviour {
 					}
 					
 					else {
-						albi = false;
+						soundClick = false;
 					}
 					
-					if(albi)
+					if(soundClick)
 						SoundManager.PlayClick();
 				}
 			}

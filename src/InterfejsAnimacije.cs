@@ -129,8 +129,8 @@ public class InterfejsAnimacije : MonoBehaviour {
 	
 	public void SaveDesign()
 	{
-        GameObject b = Parser.getSakaObject(0);
-        b.GetComponent<SakaBase>().StartCoroutine("SaveDesign");
+        GameObject mainSaka = Parser.getSakaObject(0);
+        mainSaka.GetComponent<SakaBase>().StartCoroutine("SaveDesign");
 			
 		loadingPaket.transform.FindChild("LOADING").GetComponent<Animator>().SetInteger("flag", 1);			
 	}

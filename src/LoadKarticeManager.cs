@@ -154,7 +154,7 @@ public class LoadKarticeManager : MonoBehaviour {
                    clickedOn.name == "KARTICA LOAD 1") {
                     // Centres the row holding the tapped card before the load item handles the
                     // click.
-                    SnapToMode(clickedOn.transform.parent.name);
+                    SnapToRow(clickedOn.transform.parent.name);
 
                     clickedOn.GetComponent<LoadItem>().clikOnMe();
                 }
@@ -232,20 +232,20 @@ public class LoadKarticeManager : MonoBehaviour {
 
     void Snap() {
         // Snap target is frame 90 of 220, about 0.41 normalized.
-        float x = snapToFrame / frameCount;
+        float snapTime = snapToFrame / frameCount;
         force = 0;
 
         // Picks the row whose normalized time is closest to the target, then shifts all rows by
         // that same amount so their spacing is kept.
-        float delta = transform.FindChild("LOAD_red_0").animation[karticaScrol].normalizedTime - x;
-        if (Mathf.Abs(delta) > Mathf.Abs(transform.FindChild("LOAD_red_1").animation[karticaScrol].normalizedTime - x)) {
-            delta = transform.FindChild("LOAD_red_1").animation[karticaScrol].normalizedTime - x;
+        float delta = transform.FindChild("LOAD_red_0").animation[karticaScrol].normalizedTime - snapTime;
+        if (Mathf.Abs(delta) > Mathf.Abs(transform.FindChild("LOAD_red_1").animation[karticaScrol].normalizedTime - snapTime)) {
+            delta = transform.FindChild("LOAD_red_1").animation[karticaScrol].normalizedTime - snapTime;
         }
-        if (Mathf.Abs(delta) > Mathf.Abs(transform.FindChild("LOAD_red_2").animation[karticaScrol].normalizedTime - x)) {
-            delta = transform.FindChild("LOAD_red_2").animation[karticaScrol].normalizedTime - x;
+        if (Mathf.Abs(delta) > Mathf.Abs(transform.FindChild("LOAD_red_2").animation[karticaScrol].normalizedTime - snapTime)) {
+            delta = transform.FindChild("LOAD_red_2").animation[karticaScrol].normalizedTime - snapTime;
         }
-        if (Mathf.Abs(delta) > Mathf.Abs(transform.FindChild("LOAD_red_3").animation[karticaScrol].normalizedTime - x)) {
-            delta = transform.FindChild("LOAD_red_3").animation[karticaScrol].normalizedTime - x;
+        if (Mathf.Abs(delta) > Mathf.Abs(transform.FindChild("LOAD_red_3").animation[karticaScrol].normalizedTime - snapTime)) {
+            delta = transform.FindChild("LOAD_red_3").animation[karticaScrol].normalizedTime - snapTime;
         }
 
         delta = delta * (-1.0f);
@@ -259,13 +259,13 @@ public class LoadKarticeManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// mode is the name of a row child, and that row is moved onto the snap frame.
+    /// rowName is the name of a row child, and that row is moved onto the snap frame.
     /// </summary>
-    void SnapToMode(string mode) {
-        float x = snapToFrame / frameCount;
+    void SnapToRow(string rowName) {
+        float snapTime = snapToFrame / frameCount;
         force = 0;
 
-        float delta = transform.FindChild(mode).animation[karticaScrol].normalizedTime - x;
+        float delta = transform.FindChild(rowName).animation[karticaScrol].normalizedTime - snapTime;
 
         delta = delta * (-1.0f);
 

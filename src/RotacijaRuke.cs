@@ -71,12 +71,12 @@ public class RotacijaRuke : MonoBehaviour {
 	GameObject RaycastFunction(Vector3 vector)
 	{
 		// Only colliders on layer 15 start a rotation.
-		int maskKick = 1 << 15;
+		int layerMask = 1 << 15;
 		Ray ray = mainCamera.ScreenPointToRay(vector);
 		
 		RaycastHit hit;
 		// Casts the ray and get the first game object hit
-		if(Physics.Raycast(ray, out hit, 500,maskKick))
+		if(Physics.Raycast(ray, out hit, 500,layerMask))
 		{
 			return hit.collider.gameObject;
 		}else
