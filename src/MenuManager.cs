@@ -109,12 +109,11 @@ public partial class MenuManager : MonoBehaviour
 			UnityEngine.Object.Destroy(this.textureForShare);
 		}
 		this.textureForShare = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
-		this.textureForShare.ReadPixels(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), 0, 0);
+		this.textureForShare.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
 		this.textureForShare.Apply(false);
 		// The pivot is the bottom-left corner. preserveAspect keeps the preview from stretching
 		// inside the share image.
-		Sprite sprite = Sprite.Create(this.textureForShare, new Rect(0f, 0f, (float)this.textureForShare.width, (float)this.textureForShare.height), Vector2.zero);
-		this.imageForShare.sprite = sprite;
+		this.imageForShare.sprite = Sprite.Create(this.textureForShare, new Rect(0f, 0f, this.textureForShare.width, this.textureForShare.height), Vector2.zero);
 		this.imageForShare.preserveAspect = true;
 		this.shareImageMenu.gameObject.SetActive(true);
 		this.shareImageMenu.IsOpen = true;
@@ -125,7 +124,6 @@ public partial class MenuManager : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		GameObject.Find("CanvasCamera").GetComponent<Camera>().enabled = true;
 		this.SaveImageToPhone();
-		yield break;
 	}
 
 	/// <summary>
@@ -138,13 +136,9 @@ public partial class MenuManager : MonoBehaviour
 		{
 			using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
-				using (AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+				using (AndroidJavaObject currentActivity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					@static.Call("SaveToSD", new object[]
-					{
-						Parser.GetDataPath() + "/SaveForShare.png",
-						"Image saved"
-					});
+					currentActivity.Call("SaveToSD", Parser.GetDataPath() + "/SaveForShare.png", "Image saved");
 				}
 			}
 		}
@@ -178,23 +172,22 @@ public partial class MenuManager : MonoBehaviour
 		if (this.lastPoza != pose.name)
 		{
 			this.lastPoza = pose.name;
-			string text = pose.name;
-			if (text == "Pose_1")
+			if (pose.name == "Pose_1")
 			{
 				GameObject.Find("3DHand").GetComponent<Animator>().SetTrigger("Poza1");
 				return;
 			}
-			if (text == "Pose_2")
+			if (pose.name == "Pose_2")
 			{
 				GameObject.Find("3DHand").GetComponent<Animator>().SetTrigger("Poza2");
 				return;
 			}
-			if (text == "Pose_3")
+			if (pose.name == "Pose_3")
 			{
 				GameObject.Find("3DHand").GetComponent<Animator>().SetTrigger("Poza3");
 				return;
 			}
-			if (!(text == "Pose_4"))
+			if (pose.name != "Pose_4")
 			{
 				return;
 			}
@@ -214,24 +207,23 @@ public partial class MenuManager : MonoBehaviour
 	{
 		Color color = new Color(0.38431373f, 0.38431373f, 0.38431373f, 1f);
 		Texture2D tex = null;
-		string text = back.name;
-		if (text != null)
+		if (back.name != null)
 		{
-			if (text == "Background_1")
+			if (back.name == "Background_1")
 			{
 				tex = (Texture2D)Resources.Load("Texture/back_Default");
 			}
-			else if (text == "Background_2")
+			else if (back.name == "Background_2")
 			{
 				tex = (Texture2D)Resources.Load("Texture/back_Svetalca");
 				color = new Color(0.14901961f, 0.015686275f, 0.07450981f, 1f);
 			}
-			else if (text == "Background_3")
+			else if (back.name == "Background_3")
 			{
 				tex = (Texture2D)Resources.Load("Texture/back_Towel");
 				color = new Color(0.28627452f, 0.09411765f, 0.13725491f, 1f);
 			}
-			else if (text == "Background_4")
+			else if (back.name == "Background_4")
 			{
 				tex = (Texture2D)Resources.Load("Texture/back_WhiteSatin");
 				color = new Color(0.43529412f, 0.33333334f, 0.35686275f, 1f);
@@ -307,9 +299,9 @@ public partial class MenuManager : MonoBehaviour
 	{
 		this.zoomed = !this.zoomed;
 		this.ModZoomOutComand(this.zoomed);
-		foreach (GameObject gameObject in this.zoomBtns)
+		foreach (GameObject zoomBtn in this.zoomBtns)
 		{
-			gameObject.SetActive(!this.zoomed);
+			zoomBtn.SetActive(!this.zoomed);
 		}
 		if (this.zoomed)
 		{
@@ -332,45 +324,34 @@ public partial class MenuManager : MonoBehaviour
 	{
 		if (this.copyActiveState == 0)
 		{
-			this.copyActiveState = int.Parse(clickedBtn.name.Split(new char[]
-			{
-				'_'
-			})[1]);
+			this.copyActiveState = int.Parse(clickedBtn.name.Split('_')[1]);
 			// Every other finger shows a paste line pointing back to the chosen source button.
-			foreach (object obj in clickedBtn.transform.parent)
+			foreach (Transform child in clickedBtn.transform.parent)
 			{
-				Transform transform = (Transform)obj;
-				if (clickedBtn.name != transform.name)
+				if (clickedBtn.name != child.name)
 				{
-					transform.GetComponent<Animator>().SetBool("Paste", true);
-					transform.Find("Paste").GetComponent<CopyDugme>().endPosition = clickedBtn.transform.position;
-					transform.Find("Paste").GetComponent<LineRenderer>().enabled = true;
+					child.GetComponent<Animator>().SetBool("Paste", true);
+					child.Find("Paste").GetComponent<CopyDugme>().endPosition = clickedBtn.transform.position;
+					child.Find("Paste").GetComponent<LineRenderer>().enabled = true;
 				}
 				else
 				{
-					transform.GetComponent<Animator>().SetBool("Paste", false);
+					child.GetComponent<Animator>().SetBool("Paste", false);
 				}
 			}
 			return;
 		}
 		// Clicking the source again cancels the copy without copying. Any other finger receives
 		// the copy from the source.
-		if (clickedBtn.name.Split(new char[]
+		if (clickedBtn.name.Split('_')[1] != this.copyActiveState.ToString())
 		{
-			'_'
-		})[1] != this.copyActiveState.ToString())
-		{
-			Parser.getSakaObject(0).GetComponent<SakaBase>().CopyFromTo(this.copyActiveState, int.Parse(clickedBtn.name.Split(new char[]
-			{
-				'_'
-			})[1]));
+			Parser.getSakaObject(0).GetComponent<SakaBase>().CopyFromTo(this.copyActiveState, int.Parse(clickedBtn.name.Split('_')[1]));
 		}
 		this.copyActiveState = 0;
-		foreach (object obj2 in clickedBtn.transform.parent)
+		foreach (Transform child in clickedBtn.transform.parent)
 		{
-			Transform transform2 = (Transform)obj2;
-			transform2.Find("Paste").GetComponent<LineRenderer>().enabled = false;
-			transform2.GetComponent<Animator>().SetBool("Paste", false);
+			child.Find("Paste").GetComponent<LineRenderer>().enabled = false;
+			child.GetComponent<Animator>().SetBool("Paste", false);
 		}
 	}
 
@@ -420,9 +401,9 @@ public partial class MenuManager : MonoBehaviour
 
 	public void ChangeTypeOfNail()
 	{
-		GameObject gameObject = Parser.getSakaObject(0);
+		GameObject mainSaka = Parser.getSakaObject(0);
 		// Stickers are cleared only when SetShape reports the shape changed.
-		if (gameObject.GetComponent<SakaBase>().SetShape(this.typeOfNail))
+		if (mainSaka.GetComponent<SakaBase>().SetShape(this.typeOfNail))
 		{
 			this.SC.stikerManager.ClearAll();
 		}
@@ -452,17 +433,16 @@ public partial class MenuManager : MonoBehaviour
 				return;
 			}
 			this.SC.farbanjeManager.GetPointBrushHalf();
-			foreach (object obj in clickedObj.transform.Find("Holder"))
+			foreach (Transform child in clickedObj.transform.Find("Holder"))
 			{
-				Transform transform = (Transform)obj;
-				if (transform.name != "Medium")
+				if (child.name != "Medium")
 				{
-					transform.GetChild(0).gameObject.SetActive(false);
+					child.GetChild(0).gameObject.SetActive(false);
 				}
 				else
 				{
-					this.lastSize = transform.gameObject;
-					transform.GetChild(0).gameObject.SetActive(true);
+					this.lastSize = child.gameObject;
+					child.GetChild(0).gameObject.SetActive(true);
 				}
 			}
 		}
@@ -477,16 +457,15 @@ public partial class MenuManager : MonoBehaviour
 		else if (clickedObj.name == "Large")
 		{
 			this.SC.farbanjeManager.GetPointBrushFull();
-			foreach (object obj2 in clickedObj.transform.parent)
+			foreach (Transform child in clickedObj.transform.parent)
 			{
-				Transform transform2 = (Transform)obj2;
-				if (transform2.name != "Large")
+				if (child.name != "Large")
 				{
-					transform2.GetChild(0).gameObject.SetActive(false);
+					child.GetChild(0).gameObject.SetActive(false);
 				}
 				else
 				{
-					transform2.GetChild(0).gameObject.SetActive(true);
+					child.GetChild(0).gameObject.SetActive(true);
 				}
 			}
 			this.lastSize = clickedObj;
@@ -494,16 +473,15 @@ public partial class MenuManager : MonoBehaviour
 		else if (clickedObj.name == "Medium")
 		{
 			this.SC.farbanjeManager.GetPointBrushHalf();
-			foreach (object obj3 in clickedObj.transform.parent)
+			foreach (Transform child in clickedObj.transform.parent)
 			{
-				Transform transform3 = (Transform)obj3;
-				if (transform3.name != "Medium")
+				if (child.name != "Medium")
 				{
-					transform3.GetChild(0).gameObject.SetActive(false);
+					child.GetChild(0).gameObject.SetActive(false);
 				}
 				else
 				{
-					transform3.GetChild(0).gameObject.SetActive(true);
+					child.GetChild(0).gameObject.SetActive(true);
 				}
 			}
 			this.lastSize = clickedObj;
@@ -511,16 +489,15 @@ public partial class MenuManager : MonoBehaviour
 		else if (clickedObj.name == "Small")
 		{
 			this.SC.farbanjeManager.GetPointBrushQuater();
-			foreach (object obj4 in clickedObj.transform.parent)
+			foreach (Transform child in clickedObj.transform.parent)
 			{
-				Transform transform4 = (Transform)obj4;
-				if (transform4.name != "Small")
+				if (child.name != "Small")
 				{
-					transform4.GetChild(0).gameObject.SetActive(false);
+					child.GetChild(0).gameObject.SetActive(false);
 				}
 				else
 				{
-					transform4.GetChild(0).gameObject.SetActive(true);
+					child.GetChild(0).gameObject.SetActive(true);
 				}
 			}
 			this.lastSize = clickedObj;
@@ -561,10 +538,7 @@ public partial class MenuManager : MonoBehaviour
 		}
 		// The button name must be "Prefix_n"; n becomes the item index that Place and
 		// SetRingToFinger use.
-		Parser.lastCirkonPresed = int.Parse(tmpObj.name.Split(new char[]
-		{
-			'_'
-		})[1]);
+		Parser.lastCirkonPresed = int.Parse(tmpObj.name.Split('_')[1]);
 	}
 
 	/// <summary>
@@ -588,12 +562,9 @@ public partial class MenuManager : MonoBehaviour
 		{
 			TextAsset textAsset = (TextAsset)Resources.Load("XML/StartSave");
 			text = textAsset.ToString();
-			string path2 = Path.Combine(Parser.GetDataPath(), "Save");
-			Directory.CreateDirectory(path2);
-			path2 = Path.Combine(Parser.GetDataPath(), "Save/XML");
-			Directory.CreateDirectory(path2);
-			path2 = Path.Combine(Parser.GetDataPath(), "Save/Textures");
-			Directory.CreateDirectory(path2);
+			Directory.CreateDirectory(Path.Combine(Parser.GetDataPath(), "Save"));
+			Directory.CreateDirectory(Path.Combine(Parser.GetDataPath(), "Save/XML"));
+			Directory.CreateDirectory(Path.Combine(Parser.GetDataPath(), "Save/Textures"));
 		}
 		Debug.Log("result: " + text);
 		Parser.ReadXMLsavedDesign(text);
@@ -641,36 +612,36 @@ public partial class MenuManager : MonoBehaviour
 
 	private void GetScritps()
 	{
-		GameObject gameObject = GameObject.Find("ScriptsHolder").gameObject;
-		if (gameObject.GetComponent<StikerManager>() != null)
+		GameObject scriptsHolder = GameObject.Find("ScriptsHolder").gameObject;
+		if (scriptsHolder.GetComponent<StikerManager>() != null)
 		{
-			this.SC.stikerManager = gameObject.GetComponent<StikerManager>();
+			this.SC.stikerManager = scriptsHolder.GetComponent<StikerManager>();
 		}
-		if (gameObject.GetComponent<Farbanje>() != null)
+		if (scriptsHolder.GetComponent<Farbanje>() != null)
 		{
-			this.SC.farbanje = gameObject.GetComponent<Farbanje>();
+			this.SC.farbanje = scriptsHolder.GetComponent<Farbanje>();
 		}
-		if (gameObject.GetComponent<FarbanjeManager>() != null)
+		if (scriptsHolder.GetComponent<FarbanjeManager>() != null)
 		{
-			this.SC.farbanjeManager = gameObject.GetComponent<FarbanjeManager>();
+			this.SC.farbanjeManager = scriptsHolder.GetComponent<FarbanjeManager>();
 		}
-		if (gameObject.GetComponent<Jewelovanje>() != null)
+		if (scriptsHolder.GetComponent<Jewelovanje>() != null)
 		{
-			this.SC.jewelovanje = gameObject.GetComponent<Jewelovanje>();
+			this.SC.jewelovanje = scriptsHolder.GetComponent<Jewelovanje>();
 		}
-		if (gameObject.GetComponent<Stikerovanje>() != null)
+		if (scriptsHolder.GetComponent<Stikerovanje>() != null)
 		{
-			this.SC.stikerovanje = gameObject.GetComponent<Stikerovanje>();
+			this.SC.stikerovanje = scriptsHolder.GetComponent<Stikerovanje>();
 		}
-		if (gameObject.GetComponent<ModeManager>() != null)
+		if (scriptsHolder.GetComponent<ModeManager>() != null)
 		{
-			this.SC.modeManager = gameObject.GetComponent<ModeManager>();
+			this.SC.modeManager = scriptsHolder.GetComponent<ModeManager>();
 		}
-		if (gameObject.GetComponent<ScrollManager>() != null)
+		if (scriptsHolder.GetComponent<ScrollManager>() != null)
 		{
-			this.SC.scrollManger = gameObject.GetComponent<ScrollManager>();
+			this.SC.scrollManger = scriptsHolder.GetComponent<ScrollManager>();
 		}
-		this.SC.popUpManager = gameObject.GetComponent<PopUpManager>();
+		this.SC.popUpManager = scriptsHolder.GetComponent<PopUpManager>();
 		this.SC.menuManager = this;
 	}
 
@@ -694,14 +665,13 @@ public partial class MenuManager : MonoBehaviour
 		// Both mode flags are cleared first; only the matching branch turns one back on.
 		Farbanje.isInFarbanjeMode = false;
 		Stikerovanje.isInStikerovanjeMode = false;
-		string text = cat;
-		if (!(text == "CIRKONI"))
+		if (cat != "CIRKONI")
 		{
-			if (!(text == "JEWELS"))
+			if (cat != "JEWELS")
 			{
-				if (!(text == "LAKOVI"))
+				if (cat != "LAKOVI")
 				{
-					if (text == "STICKERS")
+					if (cat == "STICKERS")
 					{
 						Stikerovanje.isInStikerovanjeMode = true;
 						this.brushesAnimator.SetBool("IsOpen", false);
@@ -743,10 +713,9 @@ public partial class MenuManager : MonoBehaviour
 	public void Copy()
 	{
 		this.copyBtnsHolder.transform.parent.gameObject.SetActive(true);
-		foreach (object obj in this.copyBtnsHolder.transform)
+		foreach (Transform child in this.copyBtnsHolder.transform)
 		{
-			Transform transform = (Transform)obj;
-			transform.GetComponent<Animator>().SetBool("Open", true);
+			child.GetComponent<Animator>().SetBool("Open", true);
 		}
 		this.copyActiveState = 0;
 		// Camera target 6 is used while copying; 0 restores the normal view.
@@ -761,10 +730,9 @@ public partial class MenuManager : MonoBehaviour
 	/// </summary>
 	public void CloseCopy()
 	{
-		foreach (object obj in this.copyBtnsHolder.transform)
+		foreach (Transform child in this.copyBtnsHolder.transform)
 		{
-			Transform transform = (Transform)obj;
-			transform.GetComponent<Animator>().SetBool("Open", false);
+			child.GetComponent<Animator>().SetBool("Open", false);
 		}
 		this.copyActiveState = 0;
 		GameObject.Find("Main Camera").GetComponent<AnimationSaka>().Target = 0;
@@ -781,7 +749,6 @@ public partial class MenuManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.2f);
 		this.copyBtnsHolder.transform.parent.gameObject.SetActive(false);
-		yield break;
 	}
 
 	/// <summary>
@@ -842,16 +809,15 @@ public partial class MenuManager : MonoBehaviour
 
 	public void ShowTestBtns(bool show)
 	{
-		foreach (GameObject gameObject in this.testBtns)
+		foreach (GameObject testBtn in this.testBtns)
 		{
-			gameObject.SetActive(show);
+			testBtn.SetActive(show);
 		}
 	}
 
 	public void RateApp()
 	{
-		string url = GlobalVariables.rateUrlANDROID;
-		base.StartCoroutine(this.OpenUrl(url));
+		base.StartCoroutine(this.OpenUrl(GlobalVariables.rateUrlANDROID));
 	}
 
 	/// <summary>
@@ -869,7 +835,6 @@ public partial class MenuManager : MonoBehaviour
 		{
 			Debug.Log("WWW Error: " + www.error);
 		}
-		yield break;
 	}
 
 	public void StartCmsAction(string action)
@@ -925,7 +890,6 @@ public partial class MenuManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds(sec);
 		this.alertAnim.SetBool("Open", false);
-		yield break;
 	}
 
 	public void StartAlert()
@@ -1032,7 +996,6 @@ public partial class MenuManager : MonoBehaviour
 	public void SetRingToFinger(int fingerId)
 	{
 		this.ShowHolderJewelComand(false);
-		GameObject gameObject = GameObject.Find("RingInstanca_" + fingerId).gameObject;
 		GameObject.Find("RingInstanca_" + fingerId).GetComponent<Jewel>().SetJewel(GameObject.Find("RingInterface_" + Parser.lastCirkonPresed).GetComponent<Jewel>().dataItem);
 	}
 
@@ -1144,15 +1107,14 @@ public partial class MenuManager : MonoBehaviour
 		{
 			SoundManager.Instance.ClickAudio();
 			Menu menu = this.menuHistory[this.menuHistory.Count - 1];
-			bool flag = true;
-			string text = menu.name;
-			if (text != null)
+			bool showPrevious = true;
+			if (menu.name != null)
 			{
-				if (!(text == "NailMenu"))
+				if (menu.name != "NailMenu")
 				{
-					if (text == "ColoringMenu")
+					if (menu.name == "ColoringMenu")
 					{
-						flag = false;
+						showPrevious = false;
 						int count = this.menuHistory.Count;
 						this.ShowColoringPanel();
 						// ShowColoringPanel goes through ShowMenu, which may push the current menu.
@@ -1167,20 +1129,20 @@ public partial class MenuManager : MonoBehaviour
 				else if (this.scrollMenu.IsOpen)
 				{
 					this.scrollMenu.IsOpen = false;
-					flag = false;
+					showPrevious = false;
 					this.OpenLastCategory();
 				}
 				else if (!this.zoomed)
 				{
 					this.Zoom();
-					flag = false;
+					showPrevious = false;
 				}
 				else
 				{
 					this.DisableEditMode();
 				}
 			}
-			if (flag)
+			if (showPrevious)
 			{
 				this.menuHistory.RemoveAt(this.menuHistory.Count - 1);
 				this.currentMenu.IsOpen = false;
