@@ -11,7 +11,7 @@ public class AnimLoadingIntro : MonoBehaviour
 		if (gameObject.animation["Intro privanex"].speed == 1f)
 		{
 			GameObject.Find("Holder lakova meni").animation.PlayFromEnd("Lak iz menija nestaje");
-			base.Invoke("WaitForIdle", 0.5f);
+			Invoke("WaitForIdle", 0.5f);
 		}
 	}
 

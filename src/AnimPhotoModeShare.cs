@@ -18,6 +18,6 @@ public class AnimPhotoModeShare : MonoBehaviour
 	{
 		Debug.Log("Odlazi share");
 		gameObject.GetComponent<Animator>().SetInteger("Flag", 0);
-		base.transform.localPosition = new Vector3(-166.6672f, 27.7056f, 8.738018f);
+		transform.localPosition = new Vector3(-166.6672f, 27.7056f, 8.738018f);
 	}
 }
