@@ -126,17 +126,17 @@ public class ModeManager : MonoBehaviour {
 	}
 
     string getAnimationName(string tMode) {
-        string temp = "null";
+        string animationName = "null";
         switch (tMode) {
-            case "CIRKONI": temp = "Cirkon kategorija"; break;
-            case "JEWELS": temp = "jewels kategorija"; break;
+            case "CIRKONI": animationName = "Cirkon kategorija"; break;
+            case "JEWELS": animationName = "jewels kategorija"; break;
             // PATERNS shares the polish panel animation.
             case "PATERNS":
-            case "LAKOVI": temp = "Polisher kategorija"; break;
-            case "STICKERS": temp = "Sticker kategorija"; break;
+            case "LAKOVI": animationName = "Polisher kategorija"; break;
+            case "STICKERS": animationName = "Sticker kategorija"; break;
             default: break;
         }
-        return temp;
+        return animationName;
     }
 
     void EndEvent(string clipName)
